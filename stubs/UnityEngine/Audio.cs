@@ -7,6 +7,12 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
 	public class AudioSource : Behaviour
 	{
 		public static bool Verbose;

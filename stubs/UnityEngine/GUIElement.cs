@@ -54,6 +54,13 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		readonly System.Collections.Generic.Dictionary<string, Texture> textures = new System.Collections.Generic.Dictionary<string, Texture>();
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; }
+		public void SetTexture(string property, Texture t) { if (property == "_MainTex") mainTexture = t; else textures[property] = t; }
+		public Texture GetTexture(string property) { Texture t; return property == "_MainTex" ? mainTexture : textures.TryGetValue(property, out t) ? t : null; }
+		public void SetTextureOffset(string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; }
+		public void SetTextureScale(string property, Vector2 scale) { if (property == "_MainTex") mainTextureScale = scale; }
+		public void SetColor(string property, Color c) { if (property == "_Color") color = c; }
 	}
 }

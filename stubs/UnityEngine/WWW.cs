@@ -61,8 +61,20 @@ namespace UnityEngine
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
 		public string text { get { return done ? body : ""; } }
+		public string data { get { return text; } }
 		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 		public float progress { get { return done ? 1f : 0f; } }
+		// A bundle from a file:// URL is a blank placeholder named after its file.
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (!done || !url.StartsWith("file://")) return null;
+				AssetBundle b = new AssetBundle();
+				b.name = Path.GetFileNameWithoutExtension(url);
+				return b;
+			}
+		}
 		public void Dispose() { }
 	}
 }

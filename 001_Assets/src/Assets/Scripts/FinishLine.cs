@@ -76,7 +76,7 @@ public class FinishLine : MonoBehaviour {
 		GameInfo.gamePlayers[frogid].ranking = place + 1;
 		if (obj.tag == "Player")
 		{
-			if(place<1 && GameInfo.RaceMode==GameInfo.RaceModes.single)
+			if(place<1 && GameInfo.RaceMode==GameInfo.RaceModes.race)
 			{
 				CalculatePoint(place);
 				SetTrackRecord(GameInfo.trackId);

@@ -30,7 +30,7 @@ public class ItemEffectCreator : MonoBehaviour
 	
 	private void Update ()
 	{
-		if (showEffects && GameInfo.CheckGameStatus (GameInfo.GameStates.play) && effectsTwo != null)
+		if (showEffects && GameInfo.gameState == GameInfo.GameStates.play && effectsTwo != null)
 		{
 			effectsTwo.transform.position = gameObject.transform.position;
 			effectsTwo.transform.rotation = gameObject.transform.rotation;

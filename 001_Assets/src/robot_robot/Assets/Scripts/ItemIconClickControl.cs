@@ -30,7 +30,7 @@ public class ItemIconClickControl : MonoBehaviour
     // 2010.01.03
     private void IconClickHandler()
     {
-        if (GameInfo.CheckGameStatus(GameInfo.GameStates.play))
+        if (GameInfo.gameState == GameInfo.GameStates.play)
         {
             
             if (fc.speedDownStatus || fc.netStatus || fc.littleStatus || fc.flatStatus || fc.inkStatus)

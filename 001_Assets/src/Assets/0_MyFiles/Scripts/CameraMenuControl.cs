@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections;
+
+public class CameraMenuControl : MonoBehaviour {
+	public void StartMoving(string menu, Transform target) {}
+}

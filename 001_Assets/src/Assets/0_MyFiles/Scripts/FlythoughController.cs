@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections;
+
+public class FlythoughController : MonoBehaviour {
+	public void StartFollow(GameObject points) {}
+}
