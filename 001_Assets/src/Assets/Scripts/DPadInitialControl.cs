@@ -1,5 +1,18 @@
 using UnityEngine;
 using System.Collections;
 
+// The D-pad before the race starts: shown dimmed (inactive) until the start destroys this component.
 public class DPadInitialControl : MonoBehaviour {
+	void Start() {
+		SetColor(new Color(0.25f, 0.25f, 0.25f, 0.25f));
+	}
+
+	void OnDestroy() {
+		SetColor(new Color(0.5f, 0.5f, 0.5f, 0.5f));
+	}
+
+	private void SetColor(Color c) {
+		foreach (GUITexture g in GetComponentsInChildren(typeof(GUITexture)))
+			g.color = c;
+	}
 }
