@@ -37,7 +37,7 @@ public class Player
 			options[name] = args[++i];
 		}
 		foreach (string name in options.Keys)
-			if (Array.IndexOf(new[] { "prefs", "seconds", "verbose", "bluetooth-listen", "bluetooth-connect" }, name) < 0)
+			if (Array.IndexOf(new[] { "prefs", "seconds", "verbose", "bluetooth-listen", "bluetooth-connect", "login-server", "broadcast" }, name) < 0)
 				throw new ArgumentException("unknown option --" + name);
 		EngineLoop.Reset();
 		PlayerPrefs.FilePath = Option("prefs", "prefs.txt");
@@ -46,6 +46,9 @@ public class Player
 		BluetoothManager.ListenPort = int.Parse(Option("bluetooth-listen", "0"));
 		BluetoothManager.ConnectPort = int.Parse(Option("bluetooth-connect", "0"));
 		BluetoothManager.Reset();
+		string url = Option("login-server", null);
+		if (url != null) GameInfo.urlHeader = url.EndsWith("/") ? url : url + "/";
+		HopRaceScene.Broadcast = Option("broadcast", null);
 		Scenes.Build(Scene);
 	}
 

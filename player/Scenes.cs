@@ -29,7 +29,8 @@ public static class Scenes
 				Add(cam, typeof(CameraColorAnimation));
 				cam.SetActive(true);
 				break;
-			default: throw new ArgumentException("unknown scene " + scene + " (TicTacToe, SuperSimple, CameraColorAnimation)");
+			case "HopRace": HopRaceScene.Build(); break;
+			default: throw new ArgumentException("unknown scene " + scene + " (HopRace, TicTacToe, SuperSimple, CameraColorAnimation)");
 		}
 	}
 

@@ -12,7 +12,7 @@ public class UDPConnectionGUI : MonoBehaviour {
 	
 	private int listenPort = 25001;
 	private string ip = "0.0.0.0";
-	private string ip_broadcast = "255.255.255.255";
+	public string ip_broadcast = "255.255.255.255";
 	
 	private string server_name = "";
 	

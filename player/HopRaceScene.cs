@@ -1,0 +1,407 @@
+// The HopRace scene: the objects the game's scripts find by name or tag, and the prefabs they
+// instantiate. Prefabs are templates under the inactive "Prefabs" holder: active themselves, so their
+// clones run, but neither found nor run where they are, as a prefab asset in Unity.
+using System;
+using UnityEngine;
+
+public static class HopRaceScene
+{
+	public static string Broadcast;
+	static Transform holder;
+
+	public static void Build()
+	{
+		holder = Scenes.Inactive("Prefabs").transform;
+		GameObject camera = Scenes.Inactive("MainCamera");
+		camera.tag = "MainCamera";
+		Add(camera, typeof(Camera), typeof(AudioSource), typeof(CameraControl), typeof(CameraMenuControl));
+		GameObject points = Scenes.Inactive("CameraPoints");
+		for (int i = 0; i < 3; i++) Child(points, i.ToString());
+		GameObject intro = Gui(Scenes.Inactive("Intro"), 0, 0, 480, 320);
+		Intro introScript = (Intro)Add(intro, typeof(Intro));
+		introScript.img = Textures("intro", 1);
+		introScript.backImg = Scenes.Texture("introBack", 480, 320);
+		GameObject ink = Gui(Scenes.Inactive("Item_Ink"), 0, 0, 480, 320);
+		ink.guiTexture.enabled = false;
+		Add(ink, typeof(EffectsItemInk));
+		GameObject bg = Gui(Scenes.Inactive("Bg"), 0, 0, 480, 320);
+		GameObject bgm = Scenes.Inactive("BgmAudioSource"), menuBgm = Scenes.Inactive("MenuBgAudioSource");
+		Add(bgm, typeof(AudioSource));
+		Add(menuBgm, typeof(AudioSource));
+		GameObject chalkboard = Scenes.Inactive("Chalkboard");
+
+		GameObject ge = Scenes.Inactive("_GameEngine");
+		GameEngine engine = (GameEngine)Add(ge, typeof(GameEngine));
+		MenuController menu = (MenuController)Add(ge, typeof(MenuController));
+		MultiPlayerController multi = (MultiPlayerController)Add(ge, typeof(MultiPlayerController));
+		EffectSounds sounds = (EffectSounds)Add(ge, typeof(EffectSounds));
+		BgmPlayer bgmPlayer = (BgmPlayer)Add(ge, typeof(BgmPlayer));
+		Add(ge, typeof(ItemIconControl));
+		ItemCreateControl items = (ItemCreateControl)Add(ge, typeof(ItemCreateControl));
+		Add(ge, typeof(Optimizer));
+		((Timer)Add(ge, typeof(Timer))).enabled = false;
+		sounds.effect = Clips("effect", 25);
+		sounds.item = Clips("item", 9);
+		bgmPlayer.audios = Clips("BGM_", 5);
+		bgmPlayer.menuBG = Scenes.Blank<AudioClip>("menuBG");
+
+		engine.chalkboard = chalkboard;
+		Engine(engine);
+		items.items = Items("Item");
+		items.itemsMulti = Items("ItemMulti");
+		menu.MenuUI = MenuUI();
+		menu.Popups = new[] {
+			Screen("Popup_Quit", true, "popupNew popupNo"), Screen("Popup_QuitTour", true, "popupNew popupNo"),
+			Screen("Popup_Settings", true, "popupSettingsYes popupSettingsNo"), Screen("Popup_ResetData", true, "popupResetData"),
+			Screen("Popup_TryagainTour", true, "popupTryagainTour popupTryagainTourCancel") };
+		multi.Coms = Coms();
+		multi.Pages = Pages();
+
+		foreach (GameObject go in new[] { camera, points, intro, ink, bg, bgm, menuBgm, chalkboard, ge }) go.SetActive(true);
+	}
+
+	// ---- the GameEngine's prefabs and art ----
+	static void Engine(GameEngine e)
+	{
+		e.GameUI = new[] { Gui(Prefab("PlayerList", typeof(GUIText))), Gui(Prefab("Lap", typeof(GUIText))),
+			Gui(Prefab("StopWatch", typeof(GUIText), typeof(StopWatch))), Gui(Prefab("Placing", typeof(GUITexture), typeof(ViewPlacing)), 140, 100, 200, 120) };
+		GameObject start = Prefab("StartPoints"), way = Prefab("WayPoints"), itemPoints = Prefab("ItemPoints");
+		for (int i = 0; i < 4; i++) Child(start, "Lane" + (i + 1)).transform.localPosition = new Vector3(i * 2f, 0f, 0f);
+		for (int i = 0; i < 8; i++) Child(way, "WayPoint" + i, typeof(WaypointHandler)).transform.localPosition = new Vector3(0f, 0f, i * 10f);
+		for (int i = 0; i < 6; i++) Child(itemPoints, "ItemPoint" + i).transform.localPosition = new Vector3(i % 3 * 2f, 0f, 20f + i / 3 * 30f);
+		GameObject miniMap = Prefab("MiniMap"), finish = Prefab("FinishLine", typeof(BoxCollider), typeof(FinishLine));
+		e.Tracks = new GameEngine.Track_data[12];
+		for (int i = 0; i < e.Tracks.Length; i++)
+			e.Tracks[i] = new GameEngine.Track_data { name = "Track" + (i + 1), track = Prefab("Track" + (i + 1)), track2 = Prefab("Track" + (i + 1) + "_lite"),
+				startpoints = start, waypoints = way, itempoints = itemPoints, minimap = miniMap, finishline = finish,
+				lightmap = Scenes.Texture("lightmap" + (i + 1), 256, 256), mapScale = 1f };
+		e.frogs = new GameObject[3];
+		e.frogSkins = new GameEngine.frogSkin_data[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject frog = Prefab("Frog_" + "ABC"[i], typeof(Animation), typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl), typeof(ItemController));
+			frog.tag = "Frog";
+			FrogController fc = frog.GetComponent<FrogController>();
+			fc.rendObj = Child(frog, "body", typeof(MeshRenderer));
+			frog.GetComponent<ItemController>().nameTag = Gui(Child(frog, "NameTag", typeof(GUIText)));
+			foreach (Type t in new[] { typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl) }) ((Behaviour)frog.GetComponent(t)).enabled = false;
+			e.frogs[i] = frog;
+			e.frogSkins[i] = new GameEngine.frogSkin_data { name = "frog_" + "ABC"[i], skin = Textures("frog_" + "ABC"[i], 8) };
+		}
+		e.Floor = null;
+		e.floorlightmap = Scenes.Texture("floorlightmap", 256, 256);
+		e.cameraFollower = Prefab("CameraFollower", typeof(FlythoughController));
+		e.trackViewPoints = Prefab("TrackViewPoints");
+		for (int i = 0; i < 4; i++) Child(e.trackViewPoints, "ViewPoint" + i).transform.localPosition = new Vector3(Mathf.Sin(i * 1.57f) * 50f, 20f, Mathf.Cos(i * 1.57f) * 50f);
+		e.itemBox = Gui(Prefab("ItemBox"), 170, 0, 67, 190);
+		e.dePad = Gui(Prefab("DPadLeft"), 0, 0, 121, 176);
+		Add(e.dePad, typeof(DPadControl), typeof(DPadInitialControl));
+		e.dePadRight = Gui(Prefab("DPadRight"), 358, 0, 121, 176);
+		Add(e.dePadRight, typeof(DPadControlRight), typeof(DPadInitialControl));
+		e.fireWorks = new[] { Prefab("FireWork1"), Prefab("FireWork3"), Prefab("FireWork5") };
+		e.lockSign = Prefab("LockSign", typeof(MeshRenderer));
+		e.lockSignlightmap = Scenes.Texture("lockSignlightmap", 256, 256);
+		e.popUpNotices = new[] { Gui(Prefab("WaitingFinish", typeof(GUIText))), Gui(Prefab("PlayerLeft", typeof(GUIText))),
+			Gui(Prefab("HostLeft", typeof(GUIText))), Gui(Prefab("WaitingMsg", typeof(GUIText))), Gui(Prefab("DefferentVersion", typeof(GUITexture), typeof(DefferentVersion)), 140, 100, 200, 120) };
+		e.skyBoxes = new Material[5];
+		for (int i = 0; i < 5; i++) e.skyBoxes[i] = Scenes.Blank<Material>(new[] { "japan", "Paris", "newyork", "london", "korea" }[i]);
+		e.terrainsFull = Prefab("Terrains");
+		Child(e.terrainsFull, "floor", typeof(MeshRenderer));
+		e.terrainsLite = Prefab("Terrain_lite");
+		e.tutorial = Prefab("Tutorial", typeof(Tutorial));
+	}
+
+	static GameObject[] Items(string prefix)
+	{
+		GameObject[] a = new GameObject[3];
+		for (int i = 0; i < 3; i++) { a[i] = Prefab(prefix + i, typeof(BoxCollider)); a[i].tag = "Item"; }
+		return a;
+	}
+
+	// ---- MenuController's screens ----
+	static GameObject[] MenuUI()
+	{
+		GameObject[] ui = new GameObject[25];
+		GameObject main = ui[0] = Screen("MainMenu", false, "race multiPlayer option help", typeof(MainMenu));
+		MainMenu mm = main.GetComponent<MainMenu>();
+		mm._exit = Gui(Prefab("Exit"), 140, 100, 200, 120);
+		mm._more = Gui(Prefab("More"), 140, 100, 200, 120);
+		mm.aniObj = Decor("MainAni", 5);
+		mm.newMark = Gui(Child(main, "NewMark"), 130, 285, 30, 20);
+		GameObject race = ui[1] = Screen("RaceMenu", false, "singleRace tour main", typeof(RaceMenu));
+		RaceMenu rm = race.GetComponent<RaceMenu>();
+		rm.newTrack = Gui(Child(race, "NewTrack"), 130, 285, 30, 20);
+		rm.newTour = Gui(Child(race, "NewTour"), 290, 285, 30, 20);
+		rm.decoEffects = Decor("RaceAni", 2);
+		GameObject select = ui[2] = Screen("SelectTrack", false, "selectTrack race nextTrack prevTrack", typeof(SelectTrack));
+		SelectTrack st = select.GetComponent<SelectTrack>();
+		st.subs = new[] { Gui(Child(select, "TrackName", typeof(GUIText)), 20, 140, 0, 0), Sub(select, 0), Sub(select, 1), Sub(select, 2), Sub(select, 3),
+			Gui(Child(select, "TrackMap"), 180, 76, 100, 94), Gui(Child(select, "TrackStars"), 340, 76, 100, 30) };
+		st.mapImg = Textures("map", 12);
+		st.starImg = Textures("star", 4);
+		ui[3] = Screen("RaceGo", false, "raceStart race");
+		ui[4] = Screen("Option", false, "myFrog settings difficulty statsLocal statsWorld main", typeof(OptionAniEffects));
+		ui[4].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", 3);
+		ui[5] = Screen("RaceResult", false, "", typeof(RaceResult));
+		RaceResult rr = ui[5].GetComponent<RaceResult>();
+		rr.raceResult = new RaceResult.raceResult_data[4];
+		for (int i = 0; i < 4; i++)
+			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[5], "Placing" + i, 40, 260 - i * 30), name = Text(ui[5], "Name" + i, 100, 260 - i * 30),
+				record = Text(ui[5], "Record" + i, 260, 260 - i * 30), point = Text(ui[5], "Point" + i, 380, 260 - i * 30) };
+		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option", typeof(MyFrog));
+		MyFrog mf = frog.GetComponent<MyFrog>();
+		mf.frogs = new[] { Child(frog, "Frog0", typeof(MeshRenderer)), Child(frog, "Frog1", typeof(MeshRenderer)), Child(frog, "Frog2", typeof(MeshRenderer)) };
+		mf.plane = Child(frog, "Plane", typeof(MeshRenderer));
+		mf.frogWire = Gui(Child(frog, "FrogWire"), 340, 140, 100, 100);
+		mf.next = Sub(frog, 0);
+		mf.wireImg = Textures("wire", 3);
+		mf.lightMap = Textures("frogLightmap", 3);
+		mf.skins = Textures("skinIcon", 8);
+		mf.nextImg = Textures("next", 2);
+		mf.skinOver = Scenes.Texture("skinOver", 70, 70);
+		mf.menuSkin = Scenes.Blank<GUISkin>("menuSkin");
+		ui[7] = Screen("InvitationCard", true, "invitationAccept invitationDecline");
+		ui[8] = Settings();
+		ui[9] = Screen("StatsLocal", false, "- resetData option", typeof(StatsLocal));
+		StatsLocal sl = ui[9].GetComponent<StatsLocal>();
+		sl.txt = new GUIText[5];
+		for (int i = 0; i < 5; i++) sl.txt[i] = Text(ui[9], "Count" + i, 20 + i * 90, 300);
+		sl.menuSkin = Scenes.Blank<GUISkin>("menuSkin");
+		sl.menuSkin2 = Scenes.Blank<GUISkin>("menuSkin2");
+		sl.imgs = Textures("star", 4);
+		ui[10] = Screen("StatsWorld", false, "- - option", typeof(StatsWorld));
+		ui[10].GetComponent<StatsWorld>().menuSkin = Scenes.Blank<GUISkin>("menuSkin");
+		GameObject diff = ui[11] = Screen("Difficulty", false, "difficultyEasy difficultyMedium difficultyHard difficultySave option", typeof(Difficulty));
+		Difficulty d = diff.GetComponent<Difficulty>();
+		d.subs = new GameObject[0];
+		d.marks = new[] { Gui(Child(diff, "MarkEasy"), 125, 268, 20, 30), Gui(Child(diff, "MarkMedium"), 285, 268, 20, 30), Gui(Child(diff, "MarkHard"), 445, 268, 20, 30) };
+		ui[12] = Screen("PauseMenu", false, "- - pauseOn");
+		Button(ui[12], "AudioOn", "AudioOnOff", 1, false).AddComponent(typeof(AudioOnOffControl));
+		AudioOnOffControl audioOn = ui[12].transform.Find("AudioOn").GetComponent<AudioOnOffControl>();
+		audioOn.audioOn = Scenes.Texture("audioOn", 40, 40);
+		audioOn.audioOff = Scenes.Texture("audioOff", 40, 40);
+		ui[13] = Screen("PauseMenu_1", false, "pauseOff pauseNew pauseMain pauseSettings");
+		ui[14] = Screen("PauseMenu_2", false, "- - - - - - - - - - - - pauseOff pauseNew pauseMain");
+		ui[15] = Tour();
+		ui[16] = Screen("Help", false, "tutorial magicItems rules origami main");
+		ui[17] = Screen("MagicItems", false, "- - help");
+		ui[18] = Pages("Rules", "rules");
+		ui[19] = Pages("Origami", "origami");
+		ui[20] = Screen("PauseMenu_3", false, "pauseOff pauseMain");
+		ui[21] = Screen("ResultMenu", false, "- - - - - - - - - tryAgain raceStartNextTrack tour - - main");
+		GameObject wifi = ui[22] = Screen("ResultMenu_Wifi", false, "- - - - - - - - - tryAgain multiPlayer_backToLobby blueTooth_backToMain", typeof(ResultMenu_Wifi));
+		ResultMenu_Wifi rw = wifi.GetComponent<ResultMenu_Wifi>();
+		rw.tryAgain = Sub(wifi, 0);
+		rw.MainMenu = Sub(wifi, 1);
+		rw.MainMenu2 = Sub(wifi, 2);
+		ui[23] = Gui(Prefab("UnlockTrack"), 140, 100, 200, 120);
+		ui[24] = Gui(Prefab("NoUnlock"), 140, 100, 200, 120);
+		string[] back = { null, "main", "race", "race", "main", null, "option", null, "option", "option", "option", "option", null, null, null, null, "main", "help", "help", "help" };
+		for (int i = 0; i < back.Length; i++) if (back[i] != null) ((BackControl)Add(ui[i], typeof(BackControl))).act = back[i];
+		return ui;
+	}
+
+	static GameObject Settings()
+	{
+		GameObject s = Screen("Settings", false, "- dPadLeft dPadRight - resetYes resetNo - SettingSave option");
+		Gui(Child(s, "dpad_mark"), 275, 115, 25, 25);
+		Gui(Child(s, "reset_mark"), 271, 64, 25, 25);
+		string[] names = { "Sound_BG", "Sound_FX", "Tilt" }, sliders = { "BG_slider", "FX_slider", "Tilt_slider" }, acts = { "BG", "FX", "Tilt" };
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject bar = Gui(Child(s, names[i]), 20, 268 - 64 * i, 110, 30);
+			GameObject widget = Gui(Child(bar, sliders[i]), 20, 268 - 64 * i, 10, 30);
+			SliderControl sc = (SliderControl)Add(widget, typeof(SliderControl));
+			sc.sliderBar = bar.guiTexture;
+			sc.sliderWidget = widget.guiTexture;
+			sc.aniFrog = Scenes.Texture("aniFrog", 10, 30);
+			sc.defaultFrog = Scenes.Texture("defaultFrog", 10, 30);
+			sc.action = acts[i];
+		}
+		return s;
+	}
+
+	static GameObject Tour()
+	{
+		GameObject t = Screen("Tournament", false, "- - - - - - - - - main", typeof(Tournament));
+		Tournament tour = t.GetComponent<Tournament>();
+		tour.chart = Child(t, "Chart");
+		tour.failedMark = Gui(Prefab("FailedMark", typeof(GUIText)));
+		tour.tourName = Text(t, "TourName", 20, 300);
+		tour.miniMap = Gui(Child(t, "TourMap"), 180, 140, 100, 94).guiTexture;
+		tour.trophy = Gui(Child(t, "Trophy"), 20, 140, 60, 60).guiTexture;
+		tour.trackRecord = Gui(Child(t, "TourStars"), 340, 140, 100, 30).guiTexture;
+		tour.mapImg = Textures("map", 12);
+		tour.TrophyImg = Textures("trophy", 3);
+		tour.starImg = Textures("star", 4);
+		GameObject news = Screen("TourNew", false, "- - - - - - - - - - - - TourPrev:prevTour startTour TourNext:nextTour");
+		tour.subs = new[] { Gui(Prefab("TourLocked"), 140, 100, 200, 120), news, Screen("TourCurrent", false, "- - - - - - - - - - - - - startTour"),
+			Screen("TourFailed", false, "- - - - - - - - - - - - - tryagainTourFinal"), Screen("TourWinner", false, "- - - - - - - - - - - - - tourMainMenu"),
+			Round("Round1", 16), Round("Round2", 8), Round("Round3", 4), Round("RoundFinal", 4) };
+		return t;
+	}
+
+	static GameObject Round(string name, int players)
+	{
+		GameObject r = Prefab(name);
+		for (int i = 0; i < players; i++) Text(r, name + "_" + i, i < players / 2 ? 20 : 380, 280 - i % (players / 2) * 30);
+		return r;
+	}
+
+	static GameObject Pages(string name, string act)
+	{
+		GameObject p = Gui(Screen(name, false, act + "Prev " + act + "Next help", typeof(SubNavi)), 0, 0, 480, 320);
+		SubNavi sn = p.GetComponent<SubNavi>();
+		sn.Imgs = Textures(name, 3);
+		sn.prev = Sub(p, 0);
+		sn.next = Sub(p, 1);
+		return p;
+	}
+
+	// ---- MultiPlayerController's connections and pages ----
+	static GameObject[] Coms()
+	{
+		GameObject wifi = Prefab("WiFi_UDP", typeof(NetworkView), typeof(UDPConnectionGUI), typeof(NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet));
+		if (Broadcast != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = Broadcast;
+		return new[] { wifi,
+			Prefab("BlueTooth", typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet)),
+			Prefab("Online", typeof(NetworkView), typeof(OnLine_MasterServer), typeof(OnLine_NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet)) };
+	}
+
+	static GameObject[] Pages()
+	{
+		GUISkin skin = Scenes.Blank<GUISkin>("menuSkin");
+		GameObject lobby = MP("GameLobby", "createRoom joinRoom backToMultiplayerMain", typeof(GameLobby));
+		GameLobby gl = lobby.GetComponent<GameLobby>();
+		gl.menuSkin = skin;
+		gl.skins = Textures("lobbySkin", 3);
+		gl.bgLine = Scenes.Texture("bgLine", 480, 30);
+		gl.arrows = Gui(Child(lobby, "Arrows"), 440, 140, 30, 60);
+		GameObject room = MP("GameRoom", "ready cancelRoom", typeof(GameRoom));
+		GameRoom gr = room.GetComponent<GameRoom>();
+		gr.menuSkin = skin;
+		gr.roomId = Text(room, "RoomId", 20, 300).gameObject;
+		gr.trackName = Text(room, "RoomTrack", 180, 300).gameObject;
+		gr.startBtn = Sub(room, 0);
+		gr.cancelBtn = Sub(room, 1);
+		gr.waitingMsg = Text(room, "WaitingMsg", 180, 200).gameObject;
+		gr.miniMap = Gui(Child(room, "RoomMap"), 340, 140, 100, 94).guiTexture;
+		gr.mapImg = Textures("map", 12);
+		GameObject server = MP("OnlineLoginServer", "", typeof(OnlineLoginServer));
+		OnlineLoginServer ols = server.GetComponent<OnlineLoginServer>();
+		ols.connecting = Gui(Child(server, "Connecting"), 140, 140, 200, 40);
+		ols.failed = Gui(Child(server, "Failed"), 140, 80, 200, 40);
+		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
+			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, MP("OnlineLogin", "onlineLoginBtn onlineRemember onlineNew main", typeof(OnlineLogin)),
+			MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew)), MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
+			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
+	}
+
+	static GameObject MP(string name, string buttons, params Type[] types)
+	{
+		GameObject p = Screen(name, false, buttons, types);
+		foreach (TouchEvent te in p.GetComponentsInChildren<TouchEvent>()) te.eventMode = TouchEvent.eventModes.multiPlayer;
+		return p;
+	}
+
+	// ---- building blocks ----
+	// A screen prefab with its TouchEvent buttons ("act" or "Name:act"; "-" leaves a slot empty), laid out
+	// three to a row from the top left, apart by more than TouchEvent's touch margin.
+	static GameObject Screen(string name, bool popUp, string buttons, params Type[] types)
+	{
+		GameObject s = Prefab(name, types);
+		string[] b = buttons.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < b.Length; i++)
+		{
+			if (b[i] == "-") continue;
+			string[] na = b[i].Split(':');
+			Button(s, na[0], na[na.Length - 1], i, popUp);
+		}
+		return s;
+	}
+
+	static GameObject Button(GameObject screen, string name, string act, int slot, bool popUp)
+	{
+		GameObject b = Gui(Child(screen, name), 20 + 160 * (slot % 3), 268 - 64 * (slot / 3), 100, 30);
+		TouchEvent te = (TouchEvent)Add(b, typeof(TouchEvent));
+		te.act = act;
+		te.PopUp = popUp;
+		te.audioClip = TouchEvent.audioData.menu;
+		return b;
+	}
+
+	// The n-th TouchEvent button of a screen.
+	static GameObject Sub(GameObject screen, int n)
+	{
+		foreach (Transform t in screen.transform) if (t.GetComponent<TouchEvent>() != null && n-- == 0) return t.gameObject;
+		return null;
+	}
+
+	static GameObject[] Decor(string prefix, int n)
+	{
+		GameObject[] a = new GameObject[n];
+		for (int i = 0; i < n; i++) { a[i] = Prefab(prefix + i); a[i].tag = "MainAniEffects"; }
+		return a;
+	}
+
+	static GameObject Prefab(string name, params Type[] types)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = holder;
+		Add(go, types);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] types)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		Add(go, types);
+		return go;
+	}
+
+	static Component Add(GameObject go, params Type[] types)
+	{
+		Component last = null;
+		foreach (Type t in types) last = go.AddComponent(t);
+		return last;
+	}
+
+	// A GUITexture (or the GUIText already there) placed by its pixel inset alone, at its name's texture.
+	static GameObject Gui(GameObject go, float x, float y, float w, float h)
+	{
+		GUITexture g = go.GetComponent<GUITexture>() ?? (GUITexture)go.AddComponent(typeof(GUITexture));
+		g.pixelInset = new Rect(x, y, w, h);
+		g.texture = Scenes.Texture(go.name, (int)w, (int)h);
+		go.transform.localScale = Vector3.zero;
+		return go;
+	}
+
+	static GameObject Gui(GameObject go)
+	{
+		go.transform.position = new Vector3(0.5f, 0.5f, 0f);
+		go.transform.localScale = Vector3.zero;
+		return go;
+	}
+
+	static GUIText Text(GameObject parent, string name, float x, float y)
+	{
+		GUIText t = (GUIText)Add(Child(parent, name), typeof(GUIText));
+		t.pixelOffset = new Vector2(x, y);
+		return t;
+	}
+
+	static Texture2D[] Textures(string prefix, int n)
+	{
+		Texture2D[] a = new Texture2D[n];
+		for (int i = 0; i < n; i++) a[i] = Scenes.Texture(prefix + i, 64, 64);
+		return a;
+	}
+
+	static AudioClip[] Clips(string prefix, int n)
+	{
+		AudioClip[] a = new AudioClip[n];
+		for (int i = 0; i < n; i++) a[i] = Scenes.Blank<AudioClip>(prefix + i);
+		return a;
+	}
+}
