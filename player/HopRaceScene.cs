@@ -326,6 +326,7 @@ public static class HopRaceScene
 		TouchEvent te = (TouchEvent)Add(b, typeof(TouchEvent));
 		te.act = act;
 		te.PopUp = popUp;
+		te.guiMode = TouchEvent.guiModes.guiTexture;
 		te.audioClip = TouchEvent.audioData.menu;
 		return b;
 	}
