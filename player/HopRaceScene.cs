@@ -15,6 +15,7 @@ public static class HopRaceScene
 		GameObject camera = Scenes.Inactive("MainCamera");
 		camera.tag = "MainCamera";
 		Add(camera, typeof(Camera), typeof(AudioSource), typeof(CameraControl), typeof(CameraMenuControl));
+		((CameraControl)camera.GetComponent(typeof(CameraControl))).fieldOfViews = new float[] { 60, 60, 60, 60, 60, 60, 60, 60, 60, 60, 60, 60, 60 };
 		GameObject points = Scenes.Inactive("CameraPoints");
 		for (int i = 0; i < 3; i++) Child(points, i.ToString());
 		GameObject intro = Gui(Scenes.Inactive("Intro"), 0, 0, 480, 320);
@@ -34,7 +35,7 @@ public static class HopRaceScene
 		GameEngine engine = (GameEngine)Add(ge, typeof(GameEngine));
 		MenuController menu = (MenuController)Add(ge, typeof(MenuController));
 		MultiPlayerController multi = (MultiPlayerController)Add(ge, typeof(MultiPlayerController));
-		EffectSounds sounds = (EffectSounds)Add(ge, typeof(EffectSounds));
+		EffectSounds sounds = (EffectSounds)Add(ge, typeof(AudioSource), typeof(EffectSounds));
 		BgmPlayer bgmPlayer = (BgmPlayer)Add(ge, typeof(BgmPlayer));
 		Add(ge, typeof(ItemIconControl));
 		ItemCreateControl items = (ItemCreateControl)Add(ge, typeof(ItemCreateControl));
@@ -140,14 +141,14 @@ public static class HopRaceScene
 		st.mapImg = Textures("map", 12);
 		st.starImg = Textures("star", 4);
 		ui[3] = Screen("RaceGo", false, "raceStart race");
-		ui[4] = Screen("Option", false, "myFrog settings difficulty statsLocal statsWorld main", typeof(OptionAniEffects));
-		ui[4].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", 3);
-		ui[5] = Screen("RaceResult", false, "", typeof(RaceResult));
-		RaceResult rr = ui[5].GetComponent<RaceResult>();
+		ui[5] = Screen("Option", false, "myFrog settings difficulty statsLocal statsWorld main", typeof(OptionAniEffects));
+		ui[5].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", 3);
+		ui[4] = Screen("RaceResult", false, "", typeof(RaceResult));
+		RaceResult rr = ui[4].GetComponent<RaceResult>();
 		rr.raceResult = new RaceResult.raceResult_data[4];
 		for (int i = 0; i < 4; i++)
-			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[5], "Placing" + i, 40, 260 - i * 30), name = Text(ui[5], "Name" + i, 100, 260 - i * 30),
-				record = Text(ui[5], "Record" + i, 260, 260 - i * 30), point = Text(ui[5], "Point" + i, 380, 260 - i * 30) };
+			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[4], "Placing" + i, 40, 260 - i * 30), name = Text(ui[4], "Name" + i, 100, 260 - i * 30),
+				record = Text(ui[4], "Record" + i, 260, 260 - i * 30), point = Text(ui[4], "Point" + i, 380, 260 - i * 30) };
 		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option", typeof(MyFrog));
 		MyFrog mf = frog.GetComponent<MyFrog>();
 		mf.frogs = new[] { Child(frog, "Frog0", typeof(MeshRenderer)), Child(frog, "Frog1", typeof(MeshRenderer)), Child(frog, "Frog2", typeof(MeshRenderer)) };
@@ -196,7 +197,7 @@ public static class HopRaceScene
 		rw.MainMenu2 = Sub(wifi, 2);
 		ui[23] = Gui(Prefab("UnlockTrack"), 140, 100, 200, 120);
 		ui[24] = Gui(Prefab("NoUnlock"), 140, 100, 200, 120);
-		string[] back = { null, "main", "race", "race", "main", null, "option", null, "option", "option", "option", "option", null, null, null, null, "main", "help", "help", "help" };
+		string[] back = { null, "main", "race", "race", null, "main", "option", null, "option", "option", "option", "option", null, null, null, null, "main", "help", "help", "help" };
 		for (int i = 0; i < back.Length; i++) if (back[i] != null) ((BackControl)Add(ui[i], typeof(BackControl))).act = back[i];
 		return ui;
 	}
