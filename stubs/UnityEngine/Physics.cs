@@ -40,6 +40,8 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
+		// The physics step hooks into the loop once a collider or rigidbody exists.
+		static Collider() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Physics).TypeHandle); }
 		public bool isTrigger;
 		public bool enabled = true;
 		public Vector3 center = Vector3.zero;
@@ -63,6 +65,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		static Rigidbody() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Physics).TypeHandle); }
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic, freezeRotation;
