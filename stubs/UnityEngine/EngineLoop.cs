@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		// Set by Application.Quit; the player ends when it sees it.
 		public static bool QuitRequested;
-		// Called after each physics step (the physics stand-in hooks in here).
-		public static event Action AfterFixedStep;
 
 		class InvokeTimer { public MonoBehaviour owner; public string method; public float at, repeat; }
 
@@ -296,7 +294,7 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				Each("FixedUpdate");
-				if (AfterFixedStep != null) AfterFixedStep();
+				Physics.Step();
 				RunCoroutines(true);
 				Time.inFixedStep = false;
 			}

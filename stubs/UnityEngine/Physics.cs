@@ -40,8 +40,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		// The physics step hooks into the loop once a collider or rigidbody exists.
-		static Collider() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Physics).TypeHandle); }
 		public bool isTrigger;
 		public bool enabled = true;
 		public Vector3 center = Vector3.zero;
@@ -65,7 +63,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		static Rigidbody() { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Physics).TypeHandle); }
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic, freezeRotation;
@@ -87,8 +84,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
-		static Physics() { EngineLoop.AfterFixedStep += Step; }
 
 		internal static List<Collider> Colliders()
 		{
