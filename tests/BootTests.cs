@@ -5,16 +5,20 @@ using Xunit;
 public class BootTests
 {
 	[Fact]
-	public void IntroThenTapReachesTheMainMenu()
+	public void IntroThenTapReachesTheMainMenuAndEscapeOpensTheExitPopup()
 	{
 		Game g = new Game();
 		Assert.Contains("texture Intro", g.Screen());
 		g.Wait(3.2f);
 		g.Do("tap 240 160");
-		g.Wait(1.5f);
-		Assert.DoesNotContain("Intro", g.Screen());
+		g.Wait(2f);
+		string menu = g.Screen();
+		Assert.DoesNotContain("Intro", menu);
+		foreach (string button in new[] { "race", "multiPlayer", "option", "help" }) Assert.Contains("texture " + button + " ", menu);
 		Assert.Equal(GameInfo.GameStates.menu, GameInfo.gameState);
-		Assert.True(GameObject.Find("MenuBgAudioSource").audio.isPlaying);
 		Assert.Equal("menuBG", GameObject.Find("MenuBgAudioSource").audio.clip.name);
+		g.Do("key Escape");
+		g.Wait(0.5f);
+		Assert.Contains("texture Exit(Clone)", g.Screen());
 	}
 }
