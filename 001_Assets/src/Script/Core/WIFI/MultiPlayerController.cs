@@ -653,7 +653,7 @@ public class MultiPlayerController : MonoBehaviour
 		string url = GameInfo.urlHeader + "LogOut.php";
 
         WWWForm form = new WWWForm();
-        form.AddField("login_hash", "hashcode");
+        form.AddField("login_hash", GameInfo.hashCode);
         form.AddField("login_id", GameInfo.myGameData.onlineId);
         form.AddField("login_device", Device);
         
