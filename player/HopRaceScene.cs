@@ -160,18 +160,18 @@ public static class HopRaceScene
 		mf.skins = Textures("skinIcon", 8);
 		mf.nextImg = Textures("next", 2);
 		mf.skinOver = Scenes.Texture("skinOver", 70, 70);
-		mf.menuSkin = Scenes.Blank<GUISkin>("menuSkin");
+		mf.menuSkin = Scenes.Skin("menuSkin");
 		ui[7] = Screen("InvitationCard", true, "invitationAccept invitationDecline");
 		ui[8] = Settings();
 		ui[9] = Screen("StatsLocal", false, "- resetData option", typeof(StatsLocal));
 		StatsLocal sl = ui[9].GetComponent<StatsLocal>();
 		sl.txt = new GUIText[5];
 		for (int i = 0; i < 5; i++) sl.txt[i] = Text(ui[9], "Count" + i, 20 + i * 90, 300);
-		sl.menuSkin = Scenes.Blank<GUISkin>("menuSkin");
-		sl.menuSkin2 = Scenes.Blank<GUISkin>("menuSkin2");
+		sl.menuSkin = Scenes.Skin("menuSkin");
+		sl.menuSkin2 = Scenes.Skin("menuSkin2");
 		sl.imgs = Textures("star", 4);
 		ui[10] = Screen("StatsWorld", false, "- - option", typeof(StatsWorld));
-		ui[10].GetComponent<StatsWorld>().menuSkin = Scenes.Blank<GUISkin>("menuSkin");
+		ui[10].GetComponent<StatsWorld>().menuSkin = Scenes.Skin("menuSkin");
 		GameObject diff = ui[11] = Screen("Difficulty", false, "difficultyEasy difficultyMedium difficultyHard difficultySave option", typeof(Difficulty));
 		Difficulty d = diff.GetComponent<Difficulty>();
 		d.subs = new GameObject[0];
@@ -271,7 +271,7 @@ public static class HopRaceScene
 
 	static GameObject[] Pages()
 	{
-		GUISkin skin = Scenes.Blank<GUISkin>("menuSkin");
+		GUISkin skin = Scenes.Skin("menuSkin");
 		GameObject lobby = MP("GameLobby", "createRoom joinRoom backToMultiplayerMain", typeof(GameLobby));
 		GameLobby gl = lobby.GetComponent<GameLobby>();
 		gl.menuSkin = skin;
@@ -292,16 +292,21 @@ public static class HopRaceScene
 		OnlineLoginServer ols = server.GetComponent<OnlineLoginServer>();
 		ols.connecting = Gui(Child(server, "Connecting"), 140, 140, 200, 40);
 		ols.failed = Gui(Child(server, "Failed"), 140, 80, 200, 40);
+		GameObject login = MP("OnlineLogin", "onlineLoginBtn onlineRemember onlineNew main", typeof(OnlineLogin));
+		OnlineLogin ol = login.GetComponent<OnlineLogin>();
+		ol.menuSkin = skin;
+		ol.rememberMark = Gui(Child(login, "RememberMark"), 300, 268, 20, 30);
+		GameObject register = MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew));
+		register.GetComponent<OnlineNew>().menuSkin = skin;
 		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
-			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, MP("OnlineLogin", "onlineLoginBtn onlineRemember onlineNew main", typeof(OnlineLogin)),
-			MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew)), MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
+			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}
 
 	static GameObject MP(string name, string buttons, params Type[] types)
 	{
 		GameObject p = Screen(name, false, buttons, types);
-		foreach (TouchEvent te in p.GetComponentsInChildren<TouchEvent>()) te.eventMode = TouchEvent.eventModes.multiPlayer;
+		foreach (TouchEvent te in p.GetComponentsInChildren(typeof(TouchEvent), true)) te.eventMode = TouchEvent.eventModes.multiPlayer;
 		return p;
 	}
 

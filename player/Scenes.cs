@@ -52,5 +52,13 @@ public static class Scenes
 	}
 
 	public static T Blank<T>(string name) where T : UnityEngine.Object, new() { T o = new T(); o.name = name; return o; }
+	// A blank skin with the custom styles the scripts index (up to 8).
+	public static GUISkin Skin(string name)
+	{
+		GUISkin skin = Blank<GUISkin>(name);
+		skin.customStyles = new GUIStyle[8];
+		for (int i = 0; i < 8; i++) skin.customStyles[i] = new GUIStyle();
+		return skin;
+	}
 	public static Texture2D Texture(string name, int w, int h) { Texture2D t = new Texture2D(w, h); t.name = name; return t; }
 }
