@@ -28,11 +28,11 @@ namespace UnityEngine
 
 	public struct NetworkPlayer
 	{
-		internal int index;
+		internal int index, portNo;
 		internal string address;
-		internal NetworkPlayer(int index, string address) { this.index = index; this.address = address; }
+		internal NetworkPlayer(int index, string address, int port) { this.index = index; this.address = address; portNo = port; }
 		public string ipAddress { get { return address ?? "0.0.0.0"; } }
-		public int port { get { return 0; } }
+		public int port { get { return portNo; } }
 		public string externalIP { get { return ipAddress; } }
 		public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
 		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
@@ -54,8 +54,9 @@ namespace UnityEngine
 		public int group;
 		public Component observed;
 		public NetworkStateSynchronization stateSynchronization;
-		public bool isMine { get { return true; } }
-		public NetworkPlayer owner { get { return Network.player; } }
+		// A scene's views belong to the server.
+		public bool isMine { get { return !Network.isClient; } }
+		public NetworkPlayer owner { get { return Network.isClient ? Network.connections[0] : Network.player; } }
 		public void RPC(string name, RPCMode mode, params object[] args) { Network.SendRPC(this, name, mode, args); }
 		public void RPC(string name, NetworkPlayer target, params object[] args) { Network.SendRPC(this, name, target, args); }
 	}
