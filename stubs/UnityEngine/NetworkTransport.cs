@@ -97,9 +97,9 @@ namespace UnityEngine
 			catch (ObjectDisposedException) { }
 			finally
 			{
-				c.Close();
 				bool was;
 				lock (gate) was = peers.Remove(p);
+				c.Close();
 				if (was)
 				{
 					MasterServer.SendRegistration();
@@ -171,7 +171,7 @@ namespace UnityEngine
 			NetworkPeerType was = state;
 			List<Peer> left;
 			lock (gate) { left = new List<Peer>(peers); if (listener != null) listener.Stop(); }
-			foreach (Peer p in left) { try { Send(p, Message("bye")); } catch (IOException) { } p.tcp.Close(); }
+			foreach (Peer p in left) { try { Send(p, Message("bye")); } catch (IOException) { } catch (ObjectDisposedException) { } p.tcp.Close(); }
 			MasterServer.UnregisterHost();
 			Reset();
 			if (was == NetworkPeerType.Server || was == NetworkPeerType.Client)
