@@ -1,5 +1,5 @@
 // Stand-in for Unity's master server (the online lobby's host list). Listens on 127.0.0.1
-// (`--port N`, default 23466; `--address A` to listen elsewhere). A host's connection sends
+// (`--port N` or a first bare argument N, default 23466; `--address A` to listen elsewhere). A host's connection sends
 // "REGISTER\ttype\tname\tcomment\tip\tport\tplayers\tlimit\tuseNat" lines (the last one counts) and
 // the host stays listed until that connection closes. "LIST\ttype" is answered with one
 // "HOST\t..." line per host of that type (the same fields) and "END".
@@ -19,11 +19,13 @@ public static class MasterServer
 	{
 		int port = 23466;
 		string address = "127.0.0.1";
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		int first = args.Length > 0 && int.TryParse(args[0], out port) ? 1 : 0;
+		if (first == 0) port = 23466;
+		for (int i = first; i + 1 < args.Length; i += 2)
 		{
 			if (args[i] == "--port") port = int.Parse(args[i + 1]);
 			else if (args[i] == "--address") address = args[i + 1];
-			else { Console.Error.WriteLine("usage: MasterServer.exe [--port N] [--address A]"); return 2; }
+			else { Console.Error.WriteLine("usage: MasterServer.exe [N | --port N] [--address A]"); return 2; }
 		}
 		TcpListener listener = new TcpListener(IPAddress.Parse(address), port);
 		listener.Start();
