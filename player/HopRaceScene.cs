@@ -7,6 +7,7 @@ using UnityEngine;
 public static class HopRaceScene
 {
 	public static string Broadcast;
+	public static string MasterServer = "127.0.0.1";
 	static Transform holder;
 
 	public static void Build()
@@ -298,8 +299,12 @@ public static class HopRaceScene
 		ol.rememberMark = Gui(Child(login, "RememberMark"), 300, 268, 20, 30);
 		GameObject register = MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew));
 		register.GetComponent<OnlineNew>().menuSkin = skin;
+		GameObject servers = MP("OnlineServerList", "onlineServer main", typeof(OnlineServerList));
+		OnlineServerList osl = servers.GetComponent<OnlineServerList>();
+		osl.menuSkin = skin;
+		osl.server = MasterServer;
 		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
-			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
+			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, servers, MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}
 

@@ -37,7 +37,7 @@ public class Player
 			options[name] = args[++i];
 		}
 		foreach (string name in options.Keys)
-			if (Array.IndexOf(new[] { "prefs", "seconds", "verbose", "bluetooth-listen", "bluetooth-connect", "login-server", "broadcast" }, name) < 0)
+			if (Array.IndexOf(new[] { "prefs", "seconds", "verbose", "bluetooth-listen", "bluetooth-connect", "login-server", "broadcast", "master-server" }, name) < 0)
 				throw new ArgumentException("unknown option --" + name);
 		EngineLoop.Reset();
 		PlayerPrefs.FilePath = Option("prefs", "prefs.txt");
@@ -49,6 +49,7 @@ public class Player
 		string url = Option("login-server", null);
 		if (url != null) GameInfo.urlHeader = url.EndsWith("/") ? url : url + "/";
 		HopRaceScene.Broadcast = Option("broadcast", null);
+		HopRaceScene.MasterServer = Option("master-server", "127.0.0.1");
 		Scenes.Build(Scene);
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the HopRace login server (the PHP pages under GameInfo.urlHeader): accounts, log-ins and
-// online points, kept in memory, over HTTP on 127.0.0.1. `LoginServer.exe [--port N]` (default 8080).
+// online points, kept in memory, over HTTP on 127.0.0.1. `LoginServer.exe [--port N] [--address A]` (default 8080).
 // Pages are matched by file name, so any path prefix works: http://127.0.0.1:8080/HopRace/Login.php.
 // Every page wants the game's login_hash; a wrong one gets 403. Form fields and replies:
 //   ServerCheck.php                                  -> "OK"
@@ -26,7 +26,7 @@ public class LoginServer
 	readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 	readonly HttpListener listener = new HttpListener();
 
-	public LoginServer(int port) { listener.Prefixes.Add("http://127.0.0.1:" + port + "/"); }
+	public LoginServer(int port, string address = "127.0.0.1") { listener.Prefixes.Add("http://" + address + ":" + port + "/"); }
 
 	public void Start()
 	{
@@ -40,8 +40,10 @@ public class LoginServer
 	{
 		int i = Array.IndexOf(args, "--port");
 		int port = i >= 0 && i + 1 < args.Length ? int.Parse(args[i + 1]) : 8080;
-		new LoginServer(port).Start();
-		Console.WriteLine("Login server on http://127.0.0.1:" + port + "/");
+		int a = Array.IndexOf(args, "--address");
+		string address = a >= 0 && a + 1 < args.Length ? args[a + 1] : "127.0.0.1";
+		new LoginServer(port, address).Start();
+		Console.WriteLine("Login server on http://" + address + ":" + port + "/");
 		Thread.Sleep(Timeout.Infinite);
 	}
 
