@@ -58,6 +58,7 @@ public class LoginServer
 			string reply = null;
 			if (Field(f, "login_hash") != Hash) c.Response.StatusCode = 403;
 			else lock (accounts) reply = Answer(Path.GetFileName(c.Request.Url.AbsolutePath), f);
+			Console.WriteLine(Path.GetFileName(c.Request.Url.AbsolutePath) + " " + Field(f, "login_id") + Field(f, "onlineId") + " -> " + (reply ?? "NG").Replace('\n', '/'));
 			if (reply == null && c.Response.StatusCode == 200) c.Response.StatusCode = 404;
 			byte[] b = Encoding.UTF8.GetBytes(reply ?? "NG");
 			c.Response.ContentType = "text/plain; charset=utf-8";

@@ -89,7 +89,7 @@ namespace UnityEngine
 					peers.Add(p);
 					Send(p, Message("welcome", p.player.index));
 				}
-				MasterServer.SendRegistration();
+				MasterServer.Register();
 				Post(s, () => EngineLoop.SendToAll("OnPlayerConnected", p.player));
 				while (r.ReadString() == "rpc") Received(r, p, s);
 			}
@@ -102,7 +102,7 @@ namespace UnityEngine
 				c.Close();
 				if (was)
 				{
-					MasterServer.SendRegistration();
+					MasterServer.Register();
 					Post(s, () => EngineLoop.SendToAll("OnPlayerDisconnected", p.player));
 				}
 			}
@@ -332,23 +332,22 @@ namespace UnityEngine
 		}
 
 		// The host's line, sent again when its player count changes; the host stays listed while this link is open.
-		internal static void SendRegistration()
+		internal static void SendRegistration() { new Thread(Register) { IsBackground = true }.Start(); }
+
+		internal static void Register()
 		{
-			new Thread(() =>
+			lock (gate)
 			{
-				lock (gate)
+				if (registered == null || !Network.isServer) return;
+				byte[] line = System.Text.Encoding.UTF8.GetBytes("REGISTER\t" + registered + "\t" + Network.RegisteredAddress() + "\n");
+				try
 				{
-					if (registered == null || !Network.isServer) return;
-					byte[] line = System.Text.Encoding.UTF8.GetBytes("REGISTER\t" + registered + "\t" + Network.RegisteredAddress() + "\n");
-					try
-					{
-						if (registration == null) registration = new TcpClient(ipAddress, port);
-						registration.GetStream().Write(line, 0, line.Length);
-					}
-					catch (SocketException e) { Debug.LogWarning("MasterServer: " + e.Message); }
-					catch (IOException e) { Debug.LogWarning("MasterServer: " + e.Message); }
+					if (registration == null) registration = new TcpClient(ipAddress, port);
+					registration.GetStream().Write(line, 0, line.Length);
 				}
-			}) { IsBackground = true }.Start();
+				catch (SocketException e) { Debug.LogWarning("MasterServer: " + e.Message); }
+				catch (IOException e) { Debug.LogWarning("MasterServer: " + e.Message); }
+			}
 		}
 
 		public static void UnregisterHost()
