@@ -448,9 +448,9 @@ public class MultiPlayerController : MonoBehaviour
 		ClearMenuObj("all");
         if (localMenuId == -1) {
 			Instantiate(Pages[1]);
-        }
 		if (GameInfo.MultiPlayerMode == GameInfo.MultiPlayerModes.online) {
 			Instantiate(Pages[10]);
+		}
 		} else {
 			Instantiate(Pages[3]);
 		}
