@@ -127,13 +127,14 @@ public static class HopRaceScene
 		MainMenu mm = main.GetComponent<MainMenu>();
 		mm._exit = Gui(Prefab("Exit"), 140, 100, 200, 120);
 		mm._more = Gui(Prefab("More"), 140, 100, 200, 120);
-		mm.aniObj = Decor("MainAni", 5);
-		mm.newMark = Gui(Child(main, "NewMark"), 130, 285, 30, 20);
+		mm.aniObj = Decor("MainAni", "E0 T0 T2 T4 T5");
+		mm.newMark = Badge(main, "NewMark", 130);
 		GameObject race = ui[1] = Screen("RaceMenu", false, "singleRace tour main", typeof(RaceMenu));
 		RaceMenu rm = race.GetComponent<RaceMenu>();
-		rm.newTrack = Gui(Child(race, "NewTrack"), 130, 285, 30, 20);
-		rm.newTour = Gui(Child(race, "NewTour"), 290, 285, 30, 20);
-		rm.decoEffects = Decor("RaceAni", 2);
+		rm.newTrack = Badge(race, "NewTrack", 130);
+		rm.newTour = Badge(race, "NewTour", 290);
+		rm.decoEffects = Decor("RaceAni", "E1 E0");
+		Add(race, typeof(AdControl));
 		GameObject select = ui[2] = Screen("SelectTrack", false, "selectTrack race nextTrack prevTrack", typeof(SelectTrack));
 		SelectTrack st = select.GetComponent<SelectTrack>();
 		st.subs = new[] { Gui(Child(select, "TrackName", typeof(GUIText)), 20, 140, 0, 0), Sub(select, 0), Sub(select, 1), Sub(select, 2), Sub(select, 3),
@@ -142,19 +143,20 @@ public static class HopRaceScene
 		st.starImg = Textures("star", 4);
 		ui[3] = Screen("RaceGo", false, "raceStart race");
 		ui[5] = Screen("Option", false, "myFrog settings difficulty statsLocal statsWorld main", typeof(OptionAniEffects));
-		ui[5].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", 3);
+		ui[5].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", "E0 T6 T7");
+		Add(ui[5], typeof(AdControl));
 		ui[4] = Screen("RaceResult", false, "", typeof(RaceResult));
 		RaceResult rr = ui[4].GetComponent<RaceResult>();
 		rr.raceResult = new RaceResult.raceResult_data[4];
 		for (int i = 0; i < 4; i++)
 			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[4], "Placing" + i, 40, 260 - i * 30), name = Text(ui[4], "Name" + i, 100, 260 - i * 30),
 				record = Text(ui[4], "Record" + i, 260, 260 - i * 30), point = Text(ui[4], "Point" + i, 380, 260 - i * 30) };
-		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option", typeof(MyFrog));
+		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option prevFrog selectFrog", typeof(MyFrog));
 		MyFrog mf = frog.GetComponent<MyFrog>();
 		mf.frogs = new[] { Child(frog, "Frog0", typeof(MeshRenderer)), Child(frog, "Frog1", typeof(MeshRenderer)), Child(frog, "Frog2", typeof(MeshRenderer)) };
 		mf.plane = Child(frog, "Plane", typeof(MeshRenderer));
 		mf.frogWire = Gui(Child(frog, "FrogWire"), 340, 140, 100, 100);
-		mf.next = Sub(frog, 0);
+		mf.next = Gui(Sub(frog, 0), 10, 110, 100, 95);
 		mf.wireImg = Textures("wire", 3);
 		mf.lightMap = Textures("frogLightmap", 3);
 		mf.skins = Textures("skinIcon", 8);
@@ -185,6 +187,7 @@ public static class HopRaceScene
 		ui[14] = Screen("PauseMenu_2", false, "- - - - - - - - - - - - pauseOff pauseNew pauseMain");
 		ui[15] = Tour();
 		ui[16] = Screen("Help", false, "tutorial magicItems rules origami main");
+		Add(ui[16], typeof(AdControl));
 		ui[17] = Screen("MagicItems", false, "- - help");
 		ui[18] = Pages("Rules", "rules");
 		ui[19] = Pages("Origami", "origami");
@@ -204,7 +207,7 @@ public static class HopRaceScene
 
 	static GameObject Settings()
 	{
-		GameObject s = Screen("Settings", false, "- dPadLeft dPadRight - resetYes resetNo - SettingSave option");
+		GameObject s = Screen("Settings", false, "- dPadLeft dPadRight - resetYes resetNo - SettingSave option clearData");
 		Gui(Child(s, "dpad_mark"), 275, 115, 25, 25);
 		Gui(Child(s, "reset_mark"), 271, 64, 25, 25);
 		string[] names = { "Sound_BG", "Sound_FX", "Tilt" }, sliders = { "BG_slider", "FX_slider", "Tilt_slider" }, acts = { "BG", "FX", "Tilt" };
@@ -339,11 +342,36 @@ public static class HopRaceScene
 		return null;
 	}
 
-	static GameObject[] Decor(string prefix, int n)
+	// A screen's tappable decorations ("E<gubun>" MainEffectAni, "T<gubun>" MainTexAni), in a row 110 px up the
+	// screen, 90 px apart from x 60, 10 units before the menu camera, each with a box the camera's touch ray hits.
+	static GameObject[] Decor(string prefix, string kinds)
 	{
-		GameObject[] a = new GameObject[n];
-		for (int i = 0; i < n; i++) { a[i] = Prefab(prefix + i); a[i].tag = "MainAniEffects"; }
+		string[] k = kinds.Split(' ');
+		GameObject[] a = new GameObject[k.Length];
+		float h = 10f * Mathf.Tan(30f * Mathf.Deg2Rad);
+		for (int i = 0; i < k.Length; i++)
+		{
+			bool effect = k[i][0] == 'E';
+			GameObject d = a[i] = Prefab(prefix + i, typeof(BoxCollider), effect ? typeof(Animation) : typeof(MeshRenderer));
+			d.tag = "MainAniEffects";
+			d.transform.position = new Vector3(((60f + 90f * i) / 480f - 0.5f) * 3f * h, (110f / 320f - 0.5f) * 2f * h, 10f);
+			d.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
+			if (!effect) { ((MainTexAni)Add(d, typeof(MainTexAni))).gubun = k[i][1] - '0'; continue; }
+			MainEffectAni e = (MainEffectAni)Add(d, typeof(MainEffectAni));
+			e.gubun = k[i][1] - '0';
+			e.starAniTex = e.starAniTexOriginal = Scenes.Texture("starAni", 480, 320);
+			e.raceAniTex = e.raceAniTexOriginal = Scenes.Texture("raceAni", 480, 320);
+			e.spotTex = Scenes.Texture("spot", 480, 320);
+		}
 		return a;
+	}
+
+	// A flashing NEW badge at the top of a screen.
+	static GameObject Badge(GameObject screen, string name, float x)
+	{
+		GameObject b = Gui(Child(screen, name, typeof(NewMark)), x, 285, 30, 20);
+		b.GetComponent<NewMark>().imgs = Textures("new", 2);
+		return b;
 	}
 
 	static GameObject Prefab(string name, params Type[] types)

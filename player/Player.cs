@@ -121,6 +121,11 @@ public class Player
 				Press(p);
 				Frame();
 				break;
+			case "drag":
+				if (w.Length != 3 || !Point(w, rest, out p)) { Out.WriteLine("drag X Y"); break; }
+				Input.TouchMove(p);
+				Frame();
+				break;
 			case "release": Input.TouchUp(); Frame(); break;
 			case "click":
 				if (!GUI.LastPass.Exists(d => d.text == rest && (d.kind == "button" || d.kind == "toggle"))) { Out.WriteLine("no button \"" + rest + "\" on the screen"); break; }
@@ -149,7 +154,7 @@ public class Player
 				Frames(s);
 				break;
 			case "quit": return false;
-			default: Out.WriteLine("unknown command " + w[0] + " (screen, tap, hold, release, click, type, key, tilt, wait, quit)"); break;
+			default: Out.WriteLine("unknown command " + w[0] + " (screen, tap, hold, drag, release, click, type, key, tilt, wait, quit)"); break;
 		}
 		return !EngineLoop.QuitRequested;
 	}

@@ -49,6 +49,15 @@ namespace UnityEngine
 			mousePosition = new Vector3(position.x, position.y, 0f);
 			mouseDown = true; mouseHeld = true;
 		}
+		// The held finger moves to a screen point: Moved for this frame; the mouse follows.
+		public static void TouchMove(Vector2 position)
+		{
+			if (!touching) return;
+			touch.deltaPosition = position - touch.position;
+			touch.position = position;
+			touch.phase = TouchPhase.Moved;
+			mousePosition = new Vector3(position.x, position.y, 0f);
+		}
 		// The finger comes up: Ended for this frame, gone after it.
 		public static void TouchUp()
 		{
@@ -66,7 +75,7 @@ namespace UnityEngine
 			if (touching)
 			{
 				if (touch.phase == TouchPhase.Ended) touching = false;
-				else touch.phase = TouchPhase.Stationary;
+				else { touch.phase = TouchPhase.Stationary; touch.deltaPosition = Vector2.zero; }
 			}
 			keysUp.Clear();
 			foreach (KeyCode k in keysDown) { keysHeld.Remove(k); keysUp.Add(k); }

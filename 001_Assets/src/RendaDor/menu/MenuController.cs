@@ -1136,6 +1136,7 @@ public class MenuController : MonoBehaviour {
 		(GameObject.Find("Sound_BG").transform.GetChild(0).gameObject.GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(5f);
 		(GameObject.Find("Sound_FX").transform.GetChild(0).gameObject.GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(5f);
 		(GameObject.Find("Tilt").transform.GetChild(0).gameObject.GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(5f);
+		_bgValue = 0.5f; _fxValue = 0.5f; _tiltValue = -20f;
 		RepositionMark(0);
 	}
 	//--------------------//
@@ -1173,6 +1174,7 @@ public class MenuController : MonoBehaviour {
 	// Recieve Setting Value //
 	//----------------//
 	private void GetSettingValue(){
+		_bgValue = GameInfo.myGameData.bgmVolume; _fxValue = GameInfo.myGameData.fxVolume; _tiltValue = GameInfo.myGameData.tiltValue; _dPadValue = GameInfo.myGameData.dPad == 1;
 		//control dpad position
 		if(GameInfo.myGameData.dPad == 0){
 			(GameObject.Find("dpad_mark").GetComponent(typeof(GUITexture)) as GUITexture).guiTexture.pixelInset = new Rect(275f*_rateX,115f*_rateY,25f*_rateX,25f*_rateY);
