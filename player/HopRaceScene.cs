@@ -127,6 +127,12 @@ public static class HopRaceScene
 		MainMenu mm = main.GetComponent<MainMenu>();
 		mm._exit = Gui(Prefab("Exit"), 140, 100, 200, 120);
 		mm._more = Gui(Prefab("More"), 140, 100, 200, 120);
+		foreach (GameObject p in new[] { mm._exit, mm._more })
+		{
+			TouchEvent te = (TouchEvent)Add(p, typeof(TouchEvent));
+			te.guiMode = TouchEvent.guiModes.guiTexture;
+			te.buttonMode = TouchEvent.buttonModes.destory;
+		}
 		mm.aniObj = Decor("MainAni", "E0 T0 T2 T4 T5");
 		mm.newMark = Badge(main, "NewMark", 130);
 		GameObject race = ui[1] = Screen("RaceMenu", false, "singleRace tour main", typeof(RaceMenu));
@@ -151,7 +157,7 @@ public static class HopRaceScene
 		for (int i = 0; i < 4; i++)
 			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[4], "Placing" + i, 40, 260 - i * 30), name = Text(ui[4], "Name" + i, 100, 260 - i * 30),
 				record = Text(ui[4], "Record" + i, 260, 260 - i * 30), point = Text(ui[4], "Point" + i, 380, 260 - i * 30) };
-		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option prevFrog selectFrog", typeof(MyFrog));
+		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option - selectFrog prevFrog", typeof(MyFrog));
 		MyFrog mf = frog.GetComponent<MyFrog>();
 		mf.frogs = new[] { Child(frog, "Frog0", typeof(MeshRenderer)), Child(frog, "Frog1", typeof(MeshRenderer)), Child(frog, "Frog2", typeof(MeshRenderer)) };
 		mf.plane = Child(frog, "Plane", typeof(MeshRenderer));
