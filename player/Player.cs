@@ -111,14 +111,13 @@ public class Player
 			case "tap":
 				Vector2 p;
 				if (!Point(w, rest, out p)) break;
-				Press(p);
+				Input.TouchDown(p);
 				Frame();
-				Input.TouchUp();
-				Frame();
+				Release();
 				break;
 			case "hold":
 				if (!Point(w, rest, out p)) break;
-				Press(p);
+				Input.TouchDown(p);
 				Frame();
 				break;
 			case "drag":
@@ -126,7 +125,7 @@ public class Player
 				Input.TouchMove(p);
 				Frame();
 				break;
-			case "release": Input.TouchUp(); Frame(); break;
+			case "release": Release(); break;
 			case "click":
 				if (!GUI.LastPass.Exists(d => d.text == rest && (d.kind == "button" || d.kind == "toggle"))) { Out.WriteLine("no button \"" + rest + "\" on the screen"); break; }
 				GUI.PressLabel(rest);
@@ -161,11 +160,13 @@ public class Player
 
 	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	// A touch at a screen point (origin bottom left), which also presses mouse button 0 and the OnGUI control there.
-	void Press(Vector2 p)
+	// The held finger comes up where it is; as in Unity, an OnGUI button there fires on the release.
+	void Release()
 	{
-		Input.TouchDown(p);
-		GUI.PressAt(new Vector2(p.x, Screen.height - p.y));
+		Vector3 p = Input.mousePosition;
+		if (Input.IsTouching) GUI.PressAt(new Vector2(p.x, Screen.height - p.y));
+		Input.TouchUp();
+		Frame();
 	}
 
 	bool Point(string[] w, string rest, out Vector2 p)
