@@ -43,7 +43,6 @@ public class OnlineMultiplayerTests
 				foreach (string c in Login("frog2", "pw2")) peer.Do(c);
 				peer.WaitFor("gui button \"100\"", host, 40);
 				peer.Do("tap 81 190");
-				peer.Do("tap 81 190");
 				peer.Do("tap joinRoom");
 				peer.WaitFor("gui button \"frog1\"", host, 10);
 				host.WaitFor("gui button \"frog2\"", 10);
