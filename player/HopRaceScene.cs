@@ -37,7 +37,7 @@ public static class HopRaceScene
 		MultiPlayerController multi = (MultiPlayerController)Add(ge, typeof(MultiPlayerController));
 		EffectSounds sounds = (EffectSounds)Add(ge, typeof(AudioSource), typeof(EffectSounds));
 		BgmPlayer bgmPlayer = (BgmPlayer)Add(ge, typeof(BgmPlayer));
-		Add(ge, typeof(ItemIconControl));
+		((ItemIconControl)Add(ge, typeof(ItemIconControl))).icons = Icons();
 		ItemCreateControl items = (ItemCreateControl)Add(ge, typeof(ItemCreateControl));
 		Add(ge, typeof(Optimizer));
 		((Timer)Add(ge, typeof(Timer))).enabled = false;
@@ -48,8 +48,7 @@ public static class HopRaceScene
 
 		engine.chalkboard = chalkboard;
 		Engine(engine);
-		items.items = Items("Item");
-		items.itemsMulti = Items("ItemMulti");
+		items.items = items.itemsMulti = Items();
 		menu.MenuUI = MenuUI();
 		menu.Popups = new[] {
 			Screen("Popup_Quit", true, "popupNew popupNo"), Screen("Popup_QuitTour", true, "popupNew popupNo"),
@@ -64,29 +63,27 @@ public static class HopRaceScene
 	// ---- the GameEngine's prefabs and art ----
 	static void Engine(GameEngine e)
 	{
-		e.GameUI = new[] { Gui(Prefab("PlayerList", typeof(GUIText))), Gui(Prefab("Lap", typeof(GUIText))),
-			Gui(Prefab("StopWatch", typeof(GUIText), typeof(StopWatch))), Gui(Prefab("Placing", typeof(GUITexture), typeof(ViewPlacing)), 140, 100, 200, 120) };
-		GameObject start = Prefab("StartPoints"), way = Prefab("WayPoints"), itemPoints = Prefab("ItemPoints");
-		for (int i = 0; i < 4; i++) Child(start, "Lane" + (i + 1)).transform.localPosition = new Vector3(i * 2f, 0f, 0f);
-		for (int i = 0; i < 8; i++) Child(way, "WayPoint" + i, typeof(WaypointHandler)).transform.localPosition = new Vector3(0f, 0f, i * 10f);
-		for (int i = 0; i < 6; i++) Child(itemPoints, "ItemPoint" + i).transform.localPosition = new Vector3(i % 3 * 2f, 0f, 20f + i / 3 * 30f);
-		GameObject miniMap = Prefab("MiniMap"), finish = Prefab("FinishLine", typeof(BoxCollider), typeof(FinishLine));
+		GameObject list = Prefab("PlayerList");
+		for (int i = 0; i < 4; i++) ((PlayerListSub)Add(Text(list, "Slot" + i, 10, 155 - 13 * i).gameObject, typeof(PlayerListSub))).slotId = i;
+		GameObject lap = Prefab("Lap", typeof(GUIText));
+		lap.guiText.text = "Lap 1/1";
+		lap.guiText.pixelOffset = new Vector2(10, 300);
+		GameObject watch = Prefab("StopWatch", typeof(GUIText), typeof(StopWatch));
+		watch.guiText.pixelOffset = new Vector2(380, 300);
+		GameObject placing = Gui(Prefab("Placing", typeof(GUITexture), typeof(ViewPlacing)), 140, 100, 200, 120);
+		placing.GetComponent<ViewPlacing>().img = Textures("placing", 4);
+		e.GameUI = new[] { list, lap, watch, placing };
 		e.Tracks = new GameEngine.Track_data[12];
-		for (int i = 0; i < e.Tracks.Length; i++)
-			e.Tracks[i] = new GameEngine.Track_data { name = "Track" + (i + 1), track = Prefab("Track" + (i + 1)), track2 = Prefab("Track" + (i + 1) + "_lite"),
-				startpoints = start, waypoints = way, itempoints = itemPoints, minimap = miniMap, finishline = finish,
-				lightmap = Scenes.Texture("lightmap" + (i + 1), 256, 256), mapScale = 1f };
+		for (int i = 0; i < e.Tracks.Length; i++) e.Tracks[i] = Track(i + 1);
 		e.frogs = new GameObject[3];
 		e.frogSkins = new GameEngine.frogSkin_data[3];
+		GameObject wrongWay = Gui(Prefab("WrongWay"), 140, 200, 200, 60), net = Prefab("FrogNet"), swet = Prefab("Swet");
+		swet.tag = "Swet";
+		GameObject[] magic = new GameObject[11];
+		for (int i = 0; i < magic.Length; i++) { magic[i] = Prefab("Magic" + i); magic[i].tag = "ItemEffects"; }
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject frog = Prefab("Frog_" + "ABC"[i], typeof(Animation), typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl), typeof(ItemController));
-			frog.tag = "Frog";
-			FrogController fc = frog.GetComponent<FrogController>();
-			fc.rendObj = Child(frog, "body", typeof(MeshRenderer));
-			frog.GetComponent<ItemController>().nameTag = Gui(Child(frog, "NameTag", typeof(GUIText)));
-			foreach (Type t in new[] { typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl) }) ((Behaviour)frog.GetComponent(t)).enabled = false;
-			e.frogs[i] = frog;
+			e.frogs[i] = Frog("Frog_" + "ABC"[i], wrongWay, net, swet, magic);
 			e.frogSkins[i] = new GameEngine.frogSkin_data { name = "frog_" + "ABC"[i], skin = Textures("frog_" + "ABC"[i], 8) };
 		}
 		e.Floor = null;
@@ -95,10 +92,10 @@ public static class HopRaceScene
 		e.trackViewPoints = Prefab("TrackViewPoints");
 		for (int i = 0; i < 4; i++) Child(e.trackViewPoints, "ViewPoint" + i).transform.localPosition = new Vector3(Mathf.Sin(i * 1.57f) * 50f, 20f, Mathf.Cos(i * 1.57f) * 50f);
 		e.itemBox = Gui(Prefab("ItemBox"), 170, 0, 67, 190);
-		e.dePad = Gui(Prefab("DPadLeft"), 0, 0, 121, 176);
-		Add(e.dePad, typeof(DPadControl), typeof(DPadInitialControl));
-		e.dePadRight = Gui(Prefab("DPadRight"), 358, 0, 121, 176);
-		Add(e.dePadRight, typeof(DPadControlRight), typeof(DPadInitialControl));
+		GameObject raceStart = Gui(Prefab("RaceStart", typeof(GUITexture), typeof(RaceStart)), 190, 110, 100, 100);
+		raceStart.GetComponent<RaceStart>().img = Textures("count", 4);
+		e.dePad = DPad("DPadLeft", 0, typeof(DPadControl), raceStart);
+		e.dePadRight = DPad("DPadRight", 358, typeof(DPadControlRight), raceStart);
 		e.fireWorks = new[] { Prefab("FireWork1"), Prefab("FireWork3"), Prefab("FireWork5") };
 		e.lockSign = Prefab("LockSign", typeof(MeshRenderer));
 		e.lockSignlightmap = Scenes.Texture("lockSignlightmap", 256, 256);
@@ -112,10 +109,116 @@ public static class HopRaceScene
 		e.tutorial = Prefab("Tutorial", typeof(Tutorial));
 	}
 
-	static GameObject[] Items(string prefix)
+	// ---- the race: tracks, frogs, D-pad, items ----
+	// Track n: a square loop, side 12 + 2n, driven clockwise from the middle of its left edge. The ground is a
+	// ring of "Track" boxes 8 wide, with "OutOfTrack" boxes inside and round it; the start lanes cross the left
+	// edge at z 0, the waypoints (every 4 or less) follow the centre line, the finish line lies just behind the lanes.
+	static GameEngine.Track_data Track(int n)
 	{
-		GameObject[] a = new GameObject[3];
-		for (int i = 0; i < 3; i++) { a[i] = Prefab(prefix + i, typeof(BoxCollider)); a[i].tag = "Item"; }
+		float s = 12 + 2 * n, h = s / 2;
+		GameObject track = Prefab("Track" + n), start = Prefab("StartPoints" + n), way = Prefab("WayPoints" + n), items = Prefab("ItemPoints" + n);
+		Box(track, "Track", 0, 0, 8, s + 8);
+		Box(track, "Track", s, 0, 8, s + 8);
+		Box(track, "Track", s / 2, h, s + 8, 8);
+		Box(track, "Track", s / 2, -h, s + 8, 8);
+		Box(track, "OutOfTrack", s / 2, 0, s - 8, s - 8);
+		Box(track, "OutOfTrack", -14, 0, 20, s + 48);
+		Box(track, "OutOfTrack", s + 14, 0, 20, s + 48);
+		Box(track, "OutOfTrack", s / 2, h + 14, s + 8, 20);
+		Box(track, "OutOfTrack", s / 2, -h - 14, s + 8, 20);
+		for (int i = 0; i < 4; i++) Child(start, "Lane" + (i + 1)).transform.localPosition = new Vector3(i * 2f - 3f, 0f, 0f);
+		Vector3[] corners = { new Vector3(0, 0, 0), new Vector3(0, 0, h), new Vector3(s, 0, h), new Vector3(s, 0, -h), new Vector3(0, 0, -h), new Vector3(0, 0, 0) };
+		int w = 0;
+		for (int c = 0; c < 5; c++)
+		{
+			int k = Mathf.CeilToInt(Vector3.Distance(corners[c], corners[c + 1]) / 4f);
+			for (int j = 1; j <= k && !(c == 4 && j == k); j++)
+				Child(way, "WayPoint" + w++, typeof(WaypointHandler)).transform.localPosition = Vector3.Lerp(corners[c], corners[c + 1], (float)j / k);
+		}
+		for (int i = 0; i < 6; i++) Child(items, "ItemPoint" + i).transform.localPosition = i < 3 ? new Vector3(s / 2 + 3 * (i - 1), 0, h) : new Vector3(s / 2 + 3 * (i - 4), 0, -h);
+		GameObject finish = Prefab("FinishLine" + n, typeof(BoxCollider), typeof(FinishLine));
+		finish.transform.localPosition = new Vector3(0f, 1f, -1.75f);
+		finish.GetComponent<BoxCollider>().size = new Vector3(8f, 4f, 0.5f);
+		finish.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject map = Prefab("MiniMap" + n, typeof(MiniMap));
+		MiniMap mm = map.GetComponent<MiniMap>();
+		mm.dots = Textures("dot", 2);
+		mm.frogs = new MiniMap.frog_default[4];
+		for (int i = 0; i < 4; i++) mm.frogs[i] = new MiniMap.frog_default { lane = Gui(Child(map, "Lane" + (i + 1)), 400 + i * 2, 250, 5, 5).guiTexture };
+		return new GameEngine.Track_data { name = "Track" + n, track = track, track2 = track, startpoints = start, waypoints = way, itempoints = items,
+			minimap = map, finishline = finish, lightmap = Scenes.Texture("lightmap" + n, 256, 256), mapScale = 2f };
+	}
+
+	// A ground box of the track, its top at y 0.
+	static GameObject Box(GameObject parent, string tag, float x, float z, float sx, float sz)
+	{
+		GameObject b = Child(parent, tag, typeof(BoxCollider));
+		b.tag = tag;
+		b.transform.localPosition = new Vector3(x, -0.5f, z);
+		b.GetComponent<BoxCollider>().size = new Vector3(sx, 1f, sz);
+		return b;
+	}
+
+	// A frog model: child 0 its aim target, a collider that sinks 0.1 into the ground, its effects and name tag.
+	static GameObject Frog(string name, GameObject wrongWay, GameObject net, GameObject swet, GameObject[] magic)
+	{
+		GameObject frog = Prefab(name, typeof(Animation), typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource), typeof(ItemController),
+			typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl));
+		frog.tag = "Frog";
+		BoxCollider box = frog.GetComponent<BoxCollider>();
+		box.center = new Vector3(0f, 0.4f, 0f);
+		box.size = new Vector3(0.8f, 1f, 0.8f);
+		GameObject aim = Gui(Child(frog, "AimTarget", typeof(AimTargetControl)), 0, 0, 64, 64);
+		aim.tag = "AimTarget";
+		FrogController fc = frog.GetComponent<FrogController>();
+		fc.rendObj = Child(frog, "body", typeof(MeshRenderer));
+		Child(frog, "Eyes", typeof(MeshRenderer), typeof(FrogEyeTexAni));
+		GameObject effects = Child(frog, "Effects", typeof(ItemEffectCreator));
+		ItemEffectCreator iec = effects.GetComponent<ItemEffectCreator>();
+		iec.magicEffects = magic;
+		iec.blockPos = Child(effects, "BlockPos");
+		ItemController ic = frog.GetComponent<ItemController>();
+		ic.nameTag = Gui(Child(frog, "NameTag", typeof(GUIText), typeof(NameTag)));
+		ic.frogNet = net;
+		FrogPlayer fp = frog.GetComponent<FrogPlayer>();
+		fp.wrongWayPreFeb = wrongWay;
+		fp.swetPrefab = swet;
+		fp.frogEffectPosition = Child(frog, "EffectPosition");
+		foreach (Type t in new[] { typeof(FrogController), typeof(FrogPlayer), typeof(FrogAI), typeof(TargetControl) }) ((Behaviour)frog.GetComponent(t)).enabled = false;
+		return frog;
+	}
+
+	// A D-pad: the pad and its "Hop" and "Leap" areas, dimmed before the start, when it brings the countdown.
+	static GameObject DPad(string name, float x, Type control, GameObject raceStart)
+	{
+		GameObject pad = Gui(Prefab(name, control, typeof(DPadInitialControl)), x, 0, 121, 176);
+		pad.GetComponent<DPadInitialControl>().raceStart = raceStart;
+		Gui(Child(pad, "Hop"), 0, 0, 72.6f, 176);
+		Gui(Child(pad, "Leap"), 72.6f, 0, 48.4f, 176);
+		return pad;
+	}
+
+	static readonly string[] itemNames = { "CureAll", "Little", "Net", "SpeedDown", "SpeedUp", "Super", "Ink", "Block" };
+
+	// The item boxes, in ItemCreateControl's order, and their HUD icons.
+	static GameObject[] Items()
+	{
+		GameObject[] a = new GameObject[8];
+		for (int i = 0; i < 8; i++)
+		{
+			a[i] = Prefab(itemNames[i], typeof(BoxCollider));
+			a[i].tag = "Item";
+			BoxCollider c = a[i].GetComponent<BoxCollider>();
+			c.isTrigger = true;
+			c.center = new Vector3(0f, 0.5f, 0f);
+		}
+		return a;
+	}
+
+	static GameObject[] Icons()
+	{
+		GameObject[] a = new GameObject[8];
+		for (int i = 0; i < 8; i++) a[i] = Gui(Prefab("Icon_" + itemNames[i], typeof(ItemIconClickControl)), 0, 0, 56, 56);
 		return a;
 	}
 
@@ -143,7 +246,7 @@ public static class HopRaceScene
 		ui[3] = Screen("RaceGo", false, "raceStart race");
 		ui[5] = Screen("Option", false, "myFrog settings difficulty statsLocal statsWorld main", typeof(OptionAniEffects));
 		ui[5].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", 3);
-		ui[4] = Screen("RaceResult", false, "", typeof(RaceResult));
+		ui[4] = Screen("RaceResult", false, "- - - - - - - - - tryAgain raceStartNextTrack main", typeof(RaceResult));
 		RaceResult rr = ui[4].GetComponent<RaceResult>();
 		rr.raceResult = new RaceResult.raceResult_data[4];
 		for (int i = 0; i < 4; i++)

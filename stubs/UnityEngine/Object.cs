@@ -136,6 +136,14 @@ namespace UnityEngine
 				foreach (object item in list) l.Add(Remap(item, map));
 				return l;
 			}
+			// a [Serializable] class held by value, as Unity copies it
+			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string) && !(value is IEnumerable))
+			{
+				object c = Activator.CreateInstance(value.GetType(), true);
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (Serialized(f)) f.SetValue(c, Remap(f.GetValue(value), map));
+				return c;
+			}
 			return value;
 		}
 	}

@@ -1361,14 +1361,15 @@ public class GameEngine : MonoBehaviour
                 }
             }
             _ranking.Sort();
-
+            bool[] _ranked = new bool[_players];
             for (int i = _ranking.Count; i > 0; i--)
             {
                 
                 for (int j = 0; j < _players; j++)
                 {
-                    if ((float)_ranking[i - 1] == GameInfo.gamePlayers[j].distance)
+                    if ((float)_ranking[i - 1] == GameInfo.gamePlayers[j].distance && !_ranked[j] && GameInfo.gamePlayers[j].record == string.Empty)
                     {
+                        _ranked[j] = true;
                         GameInfo.gamePlayers[j].ranking = _players - i + 1;
                         break;
                     }
