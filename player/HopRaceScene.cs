@@ -110,12 +110,12 @@ public static class HopRaceScene
 	}
 
 	// ---- the race: tracks, frogs, D-pad, items ----
-	// Track n: a square loop, side 12 + 2n, driven clockwise from the middle of its left edge. The ground is a
+	// Track n: a square loop, side 20 + 2n, driven clockwise from the middle of its left edge. The ground is a
 	// ring of "Track" boxes 8 wide, with "OutOfTrack" boxes inside and round it; the start lanes cross the left
 	// edge at z 0, the waypoints (every 4 or less) follow the centre line, the finish line lies just behind the lanes.
 	static GameEngine.Track_data Track(int n)
 	{
-		float s = 12 + 2 * n, h = s / 2;
+		float s = 20 + 2 * n, h = s / 2;
 		GameObject track = Prefab("Track" + n), start = Prefab("StartPoints" + n), way = Prefab("WayPoints" + n), items = Prefab("ItemPoints" + n);
 		Box(track, "Track", 0, 0, 8, s + 8);
 		Box(track, "Track", s, 0, 8, s + 8);

@@ -192,7 +192,9 @@ public class Player
 				GUIElement e = (GUIElement)c;
 				if (!e.enabled) continue;
 				GUIText t = e as GUIText;
-				Out.WriteLine((t != null ? "text    " : "texture ") + go.name + (t != null ? " \"" + t.text.Replace("\n", "\\n") + "\"" : "") + " " + Show(e.GetScreenRect()));
+				GUITexture g = e as GUITexture;
+				string shows = g != null && g.texture != null && !go.name.StartsWith(g.texture.name) ? " showing " + g.texture.name : "";
+				Out.WriteLine((t != null ? "text    " : "texture ") + go.name + (t != null ? " \"" + t.text.Replace("\n", "\\n") + "\"" : "") + " " + Show(e.GetScreenRect()) + shows);
 			}
 		}
 		foreach (GUI.Drawn d in GUI.LastPass)
