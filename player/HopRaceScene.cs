@@ -77,10 +77,10 @@ public static class HopRaceScene
 		for (int i = 0; i < e.Tracks.Length; i++) e.Tracks[i] = Track(i + 1);
 		e.frogs = new GameObject[3];
 		e.frogSkins = new GameEngine.frogSkin_data[3];
-		GameObject wrongWay = Gui(Prefab("WrongWay"), 140, 200, 200, 60), net = Prefab("FrogNet"), swet = Prefab("Swet");
+		GameObject wrongWay = Gui(Prefab("WrongWay"), 140, 200, 200, 60), net = Prefab("FrogNet", typeof(MeshRenderer)), swet = Prefab("Swet");
 		swet.tag = "Swet";
 		GameObject[] magic = new GameObject[11];
-		for (int i = 0; i < magic.Length; i++) { magic[i] = Prefab("Magic" + i); magic[i].tag = "ItemEffects"; }
+		for (int i = 0; i < magic.Length; i++) { magic[i] = Prefab("Magic" + i, typeof(MeshRenderer)); magic[i].tag = "ItemEffects"; }
 		for (int i = 0; i < 3; i++)
 		{
 			e.frogs[i] = Frog("Frog_" + "ABC"[i], wrongWay, net, swet, magic);
@@ -96,7 +96,7 @@ public static class HopRaceScene
 		raceStart.GetComponent<RaceStart>().img = Textures("count", 4);
 		e.dePad = DPad("DPadLeft", 0, typeof(DPadControl), raceStart);
 		e.dePadRight = DPad("DPadRight", 358, typeof(DPadControlRight), raceStart);
-		e.fireWorks = new[] { Prefab("FireWork1"), Prefab("FireWork3"), Prefab("FireWork5") };
+		e.fireWorks = new[] { Prefab("FireWork1", typeof(MeshRenderer)), Prefab("FireWork3", typeof(MeshRenderer)), Prefab("FireWork5", typeof(MeshRenderer)) };
 		e.lockSign = Prefab("LockSign", typeof(MeshRenderer));
 		e.lockSignlightmap = Scenes.Texture("lockSignlightmap", 256, 256);
 		e.popUpNotices = new[] { Gui(Prefab("WaitingFinish", typeof(GUIText))), Gui(Prefab("PlayerLeft", typeof(GUIText))),

@@ -197,6 +197,9 @@ public class Player
 				Out.WriteLine((t != null ? "text    " : "texture ") + go.name + (t != null ? " \"" + t.text.Replace("\n", "\\n") + "\"" : "") + " " + Show(e.GetScreenRect()) + shows);
 			}
 		}
+		foreach (GameObject go in EngineLoop.AllObjects())
+			if (go.activeInHierarchy && go.transform.parent == null && go.name.EndsWith("(Clone)") && (go.GetComponent<Renderer>() != null || go.GetComponent<Rigidbody>() != null))
+				Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "object  {0} at ({1:0.#}, {2:0.#}, {3:0.#}) scale {4:0.##}", go.name, go.transform.position.x, go.transform.position.y, go.transform.position.z, go.transform.localScale.x));
 		foreach (GUI.Drawn d in GUI.LastPass)
 		{
 			Rect r = d.rect;

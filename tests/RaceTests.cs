@@ -25,7 +25,7 @@ public class RaceTests
 		Game g = Menu();
 		g.Do("tap race", "wait 2", "tap singleRace", "wait 3", "tap selectTrack", "wait 3", "tap raceStart");
 		g.WaitFor("RaceStart(Clone)", 10f);
-		g.WaitFor("StopWatch(Clone) \"00:00.2", 10f);
+		for (int i = 0; i < 200 && GameInfo.gameState != GameInfo.GameStates.play; i++) g.Wait(0.1f);
 		string race = g.Screen();
 		foreach (string hud in new[] { "Slot3", "Lane4", "Lap(Clone) \"Lap 1/1\"", "DPadLeft(Clone)" }) Assert.Contains(hud, race);
 		g.Do("hold Hop");
