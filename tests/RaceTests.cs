@@ -7,7 +7,7 @@ using Xunit;
 
 public class RaceTests
 {
-	static Game Menu()
+	internal static Game Menu()
 	{
 		Random.seed = 7;
 		GameInfo.showPopup = GameInfo.popUpWin = false;
@@ -29,6 +29,12 @@ public class RaceTests
 		string race = g.Screen();
 		foreach (string hud in new[] { "Slot3", "Lane4", "Lap(Clone) \"Lap 1/1\"", "DPadLeft(Clone)" }) Assert.Contains(hud, race);
 		g.Do("hold Hop");
+		g.Wait(5f);
+		Transform frog = GameInfo.gamePlayers[0].frog.transform;
+		frog.Rotate(180f, 0f, 0f);
+		Assert.True(GameInfo.gamePlayers[0].frog.GetComponent<FrogController>().InTrouble("upsidedown"));
+		g.Wait(2f);
+		Assert.True(frog.up.y > 0.99f);
 		g.WaitFor("Placing(Clone)", 120f);
 		g.Do("release");
 		g.WaitFor("Record3 \"0", 120f);
