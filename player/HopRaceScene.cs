@@ -107,7 +107,35 @@ public static class HopRaceScene
 		e.terrainsFull = Prefab("Terrains");
 		Child(e.terrainsFull, "floor", typeof(MeshRenderer));
 		e.terrainsLite = Prefab("Terrain_lite");
-		e.tutorial = Prefab("Tutorial", typeof(Tutorial));
+		e.tutorial = TutorialPrefab();
+	}
+
+	// The tutorial: its Net box point on track 1's right edge (between waypoints 10 and 11), and its step
+	// pages in Tutorial's order, each a panel with tutorial buttons (button 0 placed by TutorialSub).
+	static GameObject TutorialPrefab()
+	{
+		GameObject t = Prefab("Tutorial", typeof(Tutorial));
+		Tutorial tu = t.GetComponent<Tutorial>();
+		tu.itemPoint = Prefab("TutorialItemPoint");
+		tu.itemPoint.transform.position = new Vector3(22f, 0f, 1f);
+		tu.Pages = new[] { Page("Dpad", 0, 180, 107, 40), Page("Tilt", 0, 180, 107, 40), Page("GetItem", 0, 180, 107, 40), Page("ClickItem", 405, 140, 75, 56),
+			Page("GoodJob", 120, 100, 100, 40, "tutorialRace", 260, 100, 100, 40, "tutorialMainMenu"), Page("UseItem", 190, 130, 100, 60) };
+		return t;
+	}
+
+	// A page "Tutorial_<name>" and its buttons (x y w h, and an act unless it is the page's name).
+	static GameObject Page(string name, params object[] b)
+	{
+		GameObject p = Gui(Prefab("Tutorial_" + name, typeof(TutorialSub)), 90, 230, 300, 80);
+		GameObject[] btns = new GameObject[(b.Length + 1) / 5];
+		for (int i = 0; i < btns.Length; i++)
+		{
+			string act = b.Length > i * 5 + 4 ? (string)b[i * 5 + 4] : name;
+			btns[i] = Gui(Button(p, act, act, 0, false), (int)b[i * 5], (int)b[i * 5 + 1], (int)b[i * 5 + 2], (int)b[i * 5 + 3]);
+			btns[i].GetComponent<TouchEvent>().eventMode = TouchEvent.eventModes.tutorial;
+		}
+		p.GetComponent<TutorialSub>().btns = btns;
+		return p;
 	}
 
 	// ---- the race: tracks, frogs, D-pad, items ----
@@ -127,7 +155,7 @@ public static class HopRaceScene
 		Box(track, "OutOfTrack", s + 14, 0, 20, s + 48);
 		Box(track, "OutOfTrack", s / 2, h + 14, s + 8, 20);
 		Box(track, "OutOfTrack", s / 2, -h - 14, s + 8, 20);
-		for (int i = 0; i < 4; i++) Child(start, "Lane" + (i + 1)).transform.localPosition = new Vector3(i * 2f - 3f, 0f, 0f);
+		for (int i = 0; i < 4; i++) Child(start, "Start" + (i + 1)).transform.localPosition = new Vector3(i * 2f - 3f, 0f, 0f);
 		Vector3[] corners = { new Vector3(0, 0, 0), new Vector3(0, 0, h), new Vector3(s, 0, h), new Vector3(s, 0, -h), new Vector3(0, 0, -h), new Vector3(0, 0, 0) };
 		int w = 0;
 		for (int c = 0; c < 5; c++)
