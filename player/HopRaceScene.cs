@@ -326,7 +326,7 @@ public static class HopRaceScene
 		ui[15] = Tour();
 		ui[16] = Screen("Help", false, "tutorial magicItems rules origami main");
 		Add(ui[16], typeof(AdControl));
-		ui[17] = Screen("MagicItems", false, "- - help");
+		ui[17] = Gui(Screen("MagicItems", false, "- - help"), 0, 0, 480, 320);
 		ui[18] = Pages("Rules", "rules");
 		ui[19] = Pages("Origami", "origami");
 		ui[20] = Screen("PauseMenu_3", false, "pauseOff pauseMain");
