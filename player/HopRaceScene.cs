@@ -288,6 +288,10 @@ public static class HopRaceScene
 		gr.waitingMsg = Text(room, "WaitingMsg", 180, 200).gameObject;
 		gr.miniMap = Gui(Child(room, "RoomMap"), 340, 140, 100, 94).guiTexture;
 		gr.mapImg = Textures("map", 12);
+		GameObject create = MP("CreateRoom", "selectTrack backToLobby", typeof(CreateRoom));
+		CreateRoom cr = create.GetComponent<CreateRoom>();
+		cr.menuSkin = skin;
+		cr.skins = gl.skins;
 		GameObject server = MP("OnlineLoginServer", "", typeof(OnlineLoginServer));
 		OnlineLoginServer ols = server.GetComponent<OnlineLoginServer>();
 		ols.connecting = Gui(Child(server, "Connecting"), 140, 140, 200, 40);
@@ -298,7 +302,7 @@ public static class HopRaceScene
 		ol.rememberMark = Gui(Child(login, "RememberMark"), 300, 268, 20, 30);
 		GameObject register = MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew));
 		register.GetComponent<OnlineNew>().menuSkin = skin;
-		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
+		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, create, room,
 			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}

@@ -330,6 +330,7 @@ public class UDPConnectionGUI : MonoBehaviour {
 		
 		//start UDP Server
 		UdpServerId = new UdpClient(System.Convert.ToInt32(port));
+		UdpServerId.EnableBroadcast = true;
   		receivePoint = new IPEndPoint(IPAddress.Parse(myRealIP), System.Convert.ToInt32(port));
     
   		threadStartServer = new Thread (new ThreadStart(start_server));
