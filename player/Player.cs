@@ -94,6 +94,7 @@ public class Player
 
 	public void Quit()
 	{
+		EngineLoop.SendToAll("OnApplicationQuit", null);
 		PlayerPrefs.Save();
 		BluetoothManager.CloseSession();
 	}
