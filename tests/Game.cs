@@ -70,13 +70,16 @@ public class Peer : IDisposable
 	readonly Process process;
 	public readonly StringWriter Output = new StringWriter();
 
-	public Peer(params string[] args)
+	public Peer(params string[] args) : this(new[] { "mono" }, args) { }
+
+	// A peer started through a command before mono, e.g. { "scripts/wifi-pair.sh", "run", "hr1", "mono" }.
+	public Peer(string[] start, string[] args)
 	{
 		string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe");
 		string prefs = Path.GetTempFileName();
 		process = new Process
 		{
-			StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args) + " --seconds 60 --prefs \"" + prefs + "\"")
+			StartInfo = new ProcessStartInfo(start[0], string.Join(" ", start, 1, start.Length - 1) + " \"" + exe + "\" " + string.Join(" ", args) + " --seconds 60 --prefs \"" + prefs + "\"")
 			{
 				UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true,
 				WorkingDirectory = Path.GetTempPath()

@@ -76,5 +76,59 @@ public class WifiTests
 		}
 	}
 
+	[Fact]
+	public void Two_players_in_their_namespaces_start_a_race_and_one_who_leaves_is_shown_gone()
+	{
+		Pair("down");
+		if (!Pair("up")) return; // needs root and iproute2
+		try
+		{
+			using (Peer host = InPair("hr1"), other = InPair("hr2"))
+			{
+				host.Do("tap createRoom"); host.Do("wait 0.5"); host.Do("click 1. Track1"); host.Do("tap selectTrack");
+				Until(other, Room, 30);
+				other.Do(Row);
+				other.Do("tap joinRoom");
+				Until(host, "gui button \"PLAYER 2\"", 15);
+				host.Do("tap ready");
+				Until(host, "Starting In ...", 10);
+				Until(other, "Starting In ...", 10);
+				Until(host, "texture DPadLeft(Clone)", 30);
+				Until(other, "texture DPadLeft(Clone)", 30);
+				other.Do("quit");
+				Until(host, "PlayerLeft(Clone) \"Player has left\"", 15);
+			}
+		}
+		finally { Pair("down"); }
+	}
+
+	static string Script { get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../scripts/wifi-pair.sh")); } }
+
+	static bool Pair(string how)
+	{
+		try
+		{
+			Process p = Process.Start(new ProcessStartInfo("bash", Script + " " + how) { UseShellExecute = false, RedirectStandardError = true });
+			p.StandardError.ReadToEnd();
+			p.WaitForExit();
+			return p.ExitCode == 0;
+		}
+		catch (System.ComponentModel.Win32Exception) { return false; }
+	}
+
+	static Peer InPair(string ns)
+	{
+		Peer p = new Peer(new[] { "bash", Script, "run", ns, "mono" }, new[] { "--broadcast", "10.77.0.255" });
+		foreach (string c in Boot) p.Do(c);
+		return p;
+	}
+
+	// Asks a peer for its screen until it shows the text.
+	static void Until(Peer p, string text, float seconds)
+	{
+		for (float t = 0; t < seconds && !p.Text.Contains(text); t += 0.2f) { p.Do("screen"); Thread.Sleep(200); }
+		Assert.Contains(text, p.Text);
+	}
+
 	static int Count(string text, string part) { return text.Split(new[] { part }, StringSplitOptions.None).Length - 1; }
 }
