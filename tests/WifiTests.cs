@@ -77,7 +77,7 @@ public class WifiTests
 	}
 
 	[Fact]
-	public void Two_players_in_their_namespaces_start_a_race_and_one_who_leaves_is_shown_gone()
+	public void Two_players_in_their_namespaces_race_back_to_the_room_and_one_who_leaves_is_shown_gone()
 	{
 		Pair("down");
 		if (!Pair("up")) return; // needs root and iproute2
@@ -93,10 +93,28 @@ public class WifiTests
 				host.Do("tap ready");
 				Until(host, "Starting In ...", 10);
 				Until(other, "Starting In ...", 10);
-				Until(host, "texture DPadLeft(Clone)", 30);
-				Until(other, "texture DPadLeft(Clone)", 30);
+				Until(host, "texture Hop ", 30);
+				Until(other, "texture Hop ", 30);
+				host.Do("wait 6"); // past the countdown
+				host.Do("hold Hop");
+				Until(host, "texture Placing(Clone)", 60);
+				Until(host, " 1 Player 00:", 10);
+				string record = System.Text.RegularExpressions.Regex.Match(host.Text, " 1 Player 00:[0-9.]+").Value;
+				Until(other, record, 10); // the winner's time as the host took it
+				host.Do("release");
+				other.Do("hold Hop");
+				Until(host, "texture tryAgain", 90);
+				Until(other, "texture tryAgain", 10);
+				int mark = host.Text.Length;
+				host.Do("tap tryAgain");
+				other.Do("tap tryAgain");
+				Until(host, "texture ready ", 10, mark);
+				Assert.Contains("gui button \"PLAYER 2\"", host.Text.Substring(mark));
+				mark = host.Text.Length;
+				host.Do("tap ready");
+				Until(host, "texture Hop ", 30, mark);
 				other.Do("quit");
-				Until(host, "PlayerLeft(Clone) \"Player has left\"", 15);
+				Until(host, "PlayerLeft(Clone) \"Player has left\"", 15, mark);
 			}
 		}
 		finally { Pair("down"); }
@@ -124,10 +142,10 @@ public class WifiTests
 	}
 
 	// Asks a peer for its screen until it shows the text.
-	static void Until(Peer p, string text, float seconds)
+	static void Until(Peer p, string text, float seconds, int from = 0)
 	{
-		for (float t = 0; t < seconds && !p.Text.Contains(text); t += 0.2f) { p.Do("screen"); Thread.Sleep(200); }
-		Assert.Contains(text, p.Text);
+		for (float t = 0; t < seconds && !p.Text.Substring(from).Contains(text); t += 0.2f) { p.Do("screen"); Thread.Sleep(200); }
+		Assert.Contains(text, p.Text.Substring(from));
 	}
 
 	static int Count(string text, string part) { return text.Split(new[] { part }, StringSplitOptions.None).Length - 1; }
