@@ -401,6 +401,10 @@ public static class HopRaceScene
 		gr.waitingMsg = Text(room, "WaitingMsg", 180, 200).gameObject;
 		gr.miniMap = Gui(Child(room, "RoomMap"), 340, 140, 100, 94).guiTexture;
 		gr.mapImg = Textures("map", 12);
+		GameObject create = MP("CreateRoom", "selectTrack backToLobby", typeof(CreateRoom));
+		CreateRoom cr = create.GetComponent<CreateRoom>();
+		cr.menuSkin = skin;
+		cr.skins = gl.skins;
 		GameObject server = MP("OnlineLoginServer", "", typeof(OnlineLoginServer));
 		OnlineLoginServer ols = server.GetComponent<OnlineLoginServer>();
 		ols.connecting = Gui(Child(server, "Connecting"), 140, 140, 200, 40);
@@ -415,7 +419,7 @@ public static class HopRaceScene
 		OnlineServerList osl = servers.GetComponent<OnlineServerList>();
 		osl.menuSkin = skin;
 		osl.server = MasterServer;
-		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
+		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, create, room,
 			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, servers, MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}
