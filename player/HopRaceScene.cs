@@ -265,7 +265,7 @@ public static class HopRaceScene
 		GameObject wifi = Prefab("WiFi_UDP", typeof(NetworkView), typeof(UDPConnectionGUI), typeof(NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet));
 		if (Broadcast != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = Broadcast;
 		return new[] { wifi,
-			Prefab("BlueTooth", typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet)),
+			Prefab("BlueTooth", typeof(NetworkView), typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet), typeof(BlueToothTest)),
 			Prefab("Online", typeof(NetworkView), typeof(OnLine_MasterServer), typeof(OnLine_NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet)) };
 	}
 

@@ -334,6 +334,7 @@ namespace UnityEngine
 		// The host's line, sent again when its player count changes; the host stays listed while this link is open.
 		internal static void SendRegistration()
 		{
+			lock (gate) if (registered == null) return;
 			new Thread(() =>
 			{
 				lock (gate)

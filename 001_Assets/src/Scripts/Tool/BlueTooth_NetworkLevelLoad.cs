@@ -338,7 +338,7 @@ public class BlueTooth_NetworkLevelLoad : MonoBehaviour
         {
             GameInfo.placing.Add(id);
             GameInfo.gamePlayers[id].finished = true;
-            GameInfo.gamePlayers[id].record = GameInfo.GetCurrentTime();
+            GameInfo.gamePlayers[id].record = GameInfo.GetResultTime();
 
             // The placing is <ID>|<ID>|<ID>|...
             string rs = string.Empty;
