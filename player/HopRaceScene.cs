@@ -265,20 +265,28 @@ public static class HopRaceScene
 		GameObject wifi = Prefab("WiFi_UDP", typeof(NetworkView), typeof(UDPConnectionGUI), typeof(NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet));
 		if (Broadcast != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = Broadcast;
 		return new[] { wifi,
-			Prefab("BlueTooth", typeof(NetworkView), typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet), typeof(BlueToothTest)),
+			BlueTooth(),
 			Prefab("Online", typeof(NetworkView), typeof(OnLine_MasterServer), typeof(OnLine_NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet)) };
+	}
+
+	// The Bluetooth link: BlueToothTest (the PC build's link over the Unity network) beside the scripts
+	// BlueToothEntry's NetworkView carries; the frogs' name tags drawn by OnGUI (NameTag is removed in Bluetooth play).
+	static GameObject BlueTooth()
+	{
+		foreach (Transform t in holder) if (t.gameObject.tag == "Frog") Add(t.Find("NameTag").gameObject, typeof(NameTagBT));
+		return Prefab("BlueTooth", typeof(NetworkView), typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet), typeof(BlueToothTest));
 	}
 
 	static GameObject[] Pages()
 	{
 		GUISkin skin = Scenes.Skin("menuSkin");
-		GameObject lobby = MP("GameLobby", "createRoom joinRoom backToMultiplayerMain", typeof(GameLobby));
+		GameObject lobby = MP("GameLobby", "- createRoom joinRoom backToMultiplayerMain", typeof(GameLobby));
 		GameLobby gl = lobby.GetComponent<GameLobby>();
 		gl.menuSkin = skin;
 		gl.skins = Textures("lobbySkin", 3);
 		gl.bgLine = Scenes.Texture("bgLine", 480, 30);
 		gl.arrows = Gui(Child(lobby, "Arrows"), 440, 140, 30, 60);
-		GameObject room = MP("GameRoom", "ready cancelRoom", typeof(GameRoom));
+		GameObject room = MP("GameRoom", "- ready cancelRoom", typeof(GameRoom));
 		GameRoom gr = room.GetComponent<GameRoom>();
 		gr.menuSkin = skin;
 		gr.roomId = Text(room, "RoomId", 20, 300).gameObject;
