@@ -315,7 +315,7 @@ public static class HopRaceScene
 		ol.rememberMark = Gui(Child(login, "RememberMark"), 300, 268, 20, 30);
 		GameObject register = MP("OnlineNew", "onlineNewBtn onlineLogin", typeof(OnlineNew));
 		register.GetComponent<OnlineNew>().menuSkin = skin;
-		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
+		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "- selectTrack backToLobby"), room,
 			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, MP("OnlineServerList", "onlineServer main"), MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}
