@@ -198,9 +198,14 @@ public class Player
 				GUIElement e = (GUIElement)c;
 				if (!e.enabled) continue;
 				GUIText t = e as GUIText;
-				Out.WriteLine((t != null ? "text    " : "texture ") + go.name + (t != null ? " \"" + t.text.Replace("\n", "\\n") + "\"" : "") + " " + Show(e.GetScreenRect()));
+				GUITexture g = e as GUITexture;
+				string shows = g != null && g.texture != null && !go.name.StartsWith(g.texture.name) ? " showing " + g.texture.name : "";
+				Out.WriteLine((t != null ? "text    " : "texture ") + go.name + (t != null ? " \"" + t.text.Replace("\n", "\\n") + "\"" : "") + " " + Show(e.GetScreenRect()) + shows);
 			}
 		}
+		foreach (GameObject go in EngineLoop.AllObjects())
+			if (go.activeInHierarchy && go.transform.parent == null && go.name.EndsWith("(Clone)") && (go.GetComponent<Renderer>() != null || go.GetComponent<Rigidbody>() != null))
+				Out.WriteLine(string.Format(CultureInfo.InvariantCulture, "object  {0} at ({1:0.#}, {2:0.#}, {3:0.#}) scale {4:0.##}", go.name, go.transform.position.x, go.transform.position.y, go.transform.position.z, go.transform.localScale.x));
 		foreach (GUI.Drawn d in GUI.LastPass)
 		{
 			Rect r = d.rect;
