@@ -406,20 +406,28 @@ public static class HopRaceScene
 		GameObject wifi = Prefab("WiFi_UDP", typeof(NetworkView), typeof(UDPConnectionGUI), typeof(NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet));
 		if (Broadcast != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = Broadcast;
 		return new[] { wifi,
-			Prefab("BlueTooth", typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet)),
+			BlueTooth(),
 			Prefab("Online", typeof(NetworkView), typeof(OnLine_MasterServer), typeof(OnLine_NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet)) };
+	}
+
+	// The Bluetooth link: BlueToothTest (the PC build's link over the Unity network) beside the scripts
+	// BlueToothEntry's NetworkView carries; the frogs' name tags drawn by OnGUI (NameTag is removed in Bluetooth play).
+	static GameObject BlueTooth()
+	{
+		foreach (Transform t in holder) if (t.gameObject.tag == "Frog") Add(t.Find("NameTag").gameObject, typeof(NameTagBT));
+		return Prefab("BlueTooth", typeof(NetworkView), typeof(BlueToothEntry), typeof(BlueTooth_NetworkLevelLoad), typeof(BTKnowFrogAnimation), typeof(BTSetupItemsNet), typeof(BTSetupItemEffectNet), typeof(BlueToothTest));
 	}
 
 	static GameObject[] Pages()
 	{
 		GUISkin skin = Scenes.Skin("menuSkin");
-		GameObject lobby = MP("GameLobby", "createRoom joinRoom backToMultiplayerMain", typeof(GameLobby));
+		GameObject lobby = MP("GameLobby", "- createRoom joinRoom - - - - - - - - - backToMultiplayerMain", typeof(GameLobby));
 		GameLobby gl = lobby.GetComponent<GameLobby>();
 		gl.menuSkin = skin;
 		gl.skins = Textures("lobbySkin", 3);
 		gl.bgLine = Scenes.Texture("bgLine", 480, 30);
 		gl.arrows = Gui(Child(lobby, "Arrows"), 440, 140, 30, 60);
-		GameObject room = MP("GameRoom", "ready cancelRoom", typeof(GameRoom));
+		GameObject room = MP("GameRoom", "- ready cancelRoom", typeof(GameRoom));
 		GameRoom gr = room.GetComponent<GameRoom>();
 		gr.menuSkin = skin;
 		gr.roomId = Text(room, "RoomId", 20, 300).gameObject;
@@ -429,6 +437,10 @@ public static class HopRaceScene
 		gr.waitingMsg = Text(room, "WaitingMsg", 180, 200).gameObject;
 		gr.miniMap = Gui(Child(room, "RoomMap"), 340, 140, 100, 94).guiTexture;
 		gr.mapImg = Textures("map", 12);
+		GameObject create = MP("CreateRoom", "- selectTrack backToLobby", typeof(CreateRoom));
+		CreateRoom cr = create.GetComponent<CreateRoom>();
+		cr.menuSkin = skin;
+		cr.skins = gl.skins;
 		GameObject server = MP("OnlineLoginServer", "", typeof(OnlineLoginServer));
 		OnlineLoginServer ols = server.GetComponent<OnlineLoginServer>();
 		ols.connecting = Gui(Child(server, "Connecting"), 140, 140, 200, 40);
@@ -443,7 +455,7 @@ public static class HopRaceScene
 		OnlineServerList osl = servers.GetComponent<OnlineServerList>();
 		osl.menuSkin = skin;
 		osl.server = MasterServer;
-		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, MP("CreateRoom", "selectTrack backToLobby"), room,
+		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, create, room,
 			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, servers, MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };
 	}

@@ -95,6 +95,7 @@ public class Player
 
 	public void Quit()
 	{
+		EngineLoop.SendToAll("OnApplicationQuit", null);
 		PlayerPrefs.Save();
 		BluetoothManager.CloseSession();
 	}
