@@ -301,7 +301,7 @@ public static class HopRaceScene
 		ui[18] = Pages("Rules", "rules");
 		ui[19] = Pages("Origami", "origami");
 		ui[20] = Screen("PauseMenu_3", false, "pauseOff pauseMain");
-		ui[21] = Screen("ResultMenu", false, "- - - - - - - - - tryAgain raceStartNextTrack tour - - main");
+		ui[21] = TourResult();
 		GameObject wifi = ui[22] = Screen("ResultMenu_Wifi", false, "- - - - - - - - - tryAgain multiPlayer_backToLobby blueTooth_backToMain", typeof(ResultMenu_Wifi));
 		ResultMenu_Wifi rw = wifi.GetComponent<ResultMenu_Wifi>();
 		rw.tryAgain = Sub(wifi, 0);
@@ -334,12 +334,15 @@ public static class HopRaceScene
 		return s;
 	}
 
+	// The tournament screen: the cup picker and the bracket (round 1 outside, the final four in the middle);
+	// also the round banner RaceStart shows before a tour race.
 	static GameObject Tour()
 	{
 		GameObject t = Screen("Tournament", false, "- - - - - - - - - main", typeof(Tournament));
 		Tournament tour = t.GetComponent<Tournament>();
 		tour.chart = Child(t, "Chart");
-		tour.failedMark = Gui(Prefab("FailedMark", typeof(GUIText)));
+		tour.failedMark = Prefab("FailedMark", typeof(GUIText));
+		tour.failedMark.guiText.text = "X";
 		tour.tourName = Text(t, "TourName", 20, 300);
 		tour.miniMap = Gui(Child(t, "TourMap"), 180, 140, 100, 94).guiTexture;
 		tour.trophy = Gui(Child(t, "Trophy"), 20, 140, 60, 60).guiTexture;
@@ -348,17 +351,39 @@ public static class HopRaceScene
 		tour.TrophyImg = Textures("trophy", 3);
 		tour.starImg = Textures("star", 4);
 		GameObject news = Screen("TourNew", false, "- - - - - - - - - - - - TourPrev:prevTour startTour TourNext:nextTour");
-		tour.subs = new[] { Gui(Prefab("TourLocked"), 140, 100, 200, 120), news, Screen("TourCurrent", false, "- - - - - - - - - - - - - startTour"),
-			Screen("TourFailed", false, "- - - - - - - - - - - - - tryagainTourFinal"), Screen("TourWinner", false, "- - - - - - - - - - - - - tourMainMenu"),
-			Round("Round1", 16), Round("Round2", 8), Round("Round3", 4), Round("RoundFinal", 4) };
+		tour.subs = new[] { Gui(Prefab("TourLocked"), 140, 100, 200, 120), news, Screen("TourCurrent", false, "- - - - - - - - - - - - tryagainTour startTour"),
+			Gui(Screen("TourFailed", false, "- - - - - - - - - - - - - tryagainTourFinal"), 300, 12, 160, 30), Gui(Screen("TourWinner", false, "- - - - - - - - - - - - - tourMainMenu"), 300, 12, 160, 30),
+			Round("Round1", 16, 25, 250, 24, true), Round("Round2", 8, 115, 238, 48, true), Round("Round3", 4, 200, 250, 20, false), Round("RoundFinal", 4, 200, 130, 20, false) };
+		GameObject banner = Prefab("TourRound", typeof(TourRound));
+		banner.GetComponent<TourRound>().tourRound = Text(banner, "RoundText", 180, 220);
+		holder.Find("RaceStart").GetComponent<RaceStart>().tourRound = banner;
 		return t;
 	}
 
-	static GameObject Round(string name, int players)
+	// A round of the bracket: names down a column at x, or split, the second half mirrored on the right (placed from
+	// the 3/4 line, so MenuController's failed mark, 360 px on, falls on the name).
+	static GameObject Round(string name, int players, float x, float y, float step, bool split)
 	{
 		GameObject r = Prefab(name);
-		for (int i = 0; i < players; i++) Text(r, name + "_" + i, i < players / 2 ? 20 : 380, 280 - i % (players / 2) * 30);
+		for (int i = 0; i < players; i++)
+		{
+			bool right = split && i >= players / 2;
+			GUIText t = Text(r, name + "_" + i, right ? 400 - x - 360 : x, y - (split ? i % (players / 2) : i) * step);
+			if (right) t.transform.localPosition = new Vector3(0.75f, 0f, 0f);
+		}
 		return r;
+	}
+
+	// The result of a tour race: the placings, then back to the bracket or the main menu.
+	static GameObject TourResult()
+	{
+		GameObject s = Screen("ResultMenu", false, "- - - - - - - - - - tour main", typeof(RaceResult));
+		RaceResult rr = s.GetComponent<RaceResult>();
+		rr.raceResult = new RaceResult.raceResult_data[4];
+		for (int i = 0; i < 4; i++)
+			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(s, "Placing" + i, 40, 260 - i * 30), name = Text(s, "Name" + i, 100, 260 - i * 30),
+				record = Text(s, "Record" + i, 260, 260 - i * 30), point = Text(s, "Point" + i, 380, 260 - i * 30) };
+		return s;
 	}
 
 	static GameObject Pages(string name, string act)
