@@ -335,19 +335,19 @@ public static class HopRaceScene
 		return s;
 	}
 
-	// The tournament screen: the cup picker and the bracket (round 1 outside, the final four in the middle);
+	// The tournament screen: the cup picker (its chart: name, map, trophy, stars) and the bracket (round 1 outside, the final four in the middle);
 	// also the round banner RaceStart shows before a tour race.
 	static GameObject Tour()
 	{
 		GameObject t = Screen("Tournament", false, "- - - - - - - - - main", typeof(Tournament));
 		Tournament tour = t.GetComponent<Tournament>();
-		tour.chart = Child(t, "Chart");
+		GameObject chart = tour.chart = Child(t, "Chart");
 		tour.failedMark = Prefab("FailedMark", typeof(GUIText));
 		tour.failedMark.guiText.text = "X";
-		tour.tourName = Text(t, "TourName", 20, 300);
-		tour.miniMap = Gui(Child(t, "TourMap"), 180, 140, 100, 94).guiTexture;
-		tour.trophy = Gui(Child(t, "Trophy"), 20, 140, 60, 60).guiTexture;
-		tour.trackRecord = Gui(Child(t, "TourStars"), 340, 140, 100, 30).guiTexture;
+		tour.tourName = Text(chart, "TourName", 20, 300);
+		tour.miniMap = Gui(Child(chart, "TourMap"), 180, 140, 100, 94).guiTexture;
+		tour.trophy = Gui(Child(chart, "Trophy"), 20, 140, 60, 60).guiTexture;
+		tour.trackRecord = Gui(Child(chart, "TourStars"), 340, 140, 100, 30).guiTexture;
 		tour.mapImg = Textures("map", 12);
 		tour.TrophyImg = Textures("trophy", 3);
 		tour.starImg = Textures("star", 4);
