@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		static void Heard(AudioClip c, float volume)
 		{
-			if (Verbose) Debug.Log("[audio] " + (c == null ? "(no clip)" : c.name) + " at volume " + volume.ToString("0.00"));
+			if (Verbose) Debug.Log("[audio] " + (c == null ? "(no clip)" : c.name) + " at volume " + (volume * AudioListener.volume).ToString("0.00"));
 		}
 	}
 }
