@@ -53,7 +53,7 @@ public static class HopRaceScene
 		menu.MenuUI = MenuUI();
 		menu.Popups = new[] {
 			Screen("Popup_Quit", true, "popupNew popupNo"), Screen("Popup_QuitTour", true, "popupNew popupNo"),
-			Screen("Popup_Settings", true, "popupSettingsYes popupSettingsNo"), Screen("Popup_ResetData", true, "popupResetData"),
+			Screen("Popup_Settings", true, "popupSettingsYes popupSettingsNo"), Screen("Popup_ResetData", true, "popupResetData popupSettingsNo"),
 			Screen("Popup_TryagainTour", true, "popupTryagainTour popupTryagainTourCancel") };
 		multi.Coms = Coms();
 		multi.Pages = Pages();
@@ -235,7 +235,7 @@ public static class HopRaceScene
 		GameObject[] a = new GameObject[8];
 		for (int i = 0; i < 8; i++)
 		{
-			a[i] = Prefab(itemNames[i], typeof(BoxCollider));
+			a[i] = Prefab(itemNames[i], typeof(BoxCollider), typeof(MeshRenderer));
 			a[i].tag = "Item";
 			BoxCollider c = a[i].GetComponent<BoxCollider>();
 			c.isTrigger = true;
@@ -257,14 +257,12 @@ public static class HopRaceScene
 		GameObject[] ui = new GameObject[25];
 		GameObject main = ui[0] = Screen("MainMenu", false, "race multiPlayer option help", typeof(MainMenu));
 		MainMenu mm = main.GetComponent<MainMenu>();
-		mm._exit = Gui(Prefab("Exit"), 140, 100, 200, 120);
-		mm._more = Gui(Prefab("More"), 140, 100, 200, 120);
-		foreach (GameObject p in new[] { mm._exit, mm._more })
-		{
-			TouchEvent te = (TouchEvent)Add(p, typeof(TouchEvent));
-			te.guiMode = TouchEvent.guiModes.guiTexture;
-			te.buttonMode = TouchEvent.buttonModes.destory;
-		}
+		mm._exit = Gui(Prefab("Exit", typeof(MainMenuPopup)), 140, 100, 200, 120);
+		MainMenuPopup exit = mm._exit.GetComponent<MainMenuPopup>();
+		exit.quitButton = Gui(Child(mm._exit, "quit"), 160, 110, 70, 30).guiTexture;
+		exit.closeButton = Gui(Child(mm._exit, "close"), 250, 110, 70, 30).guiTexture;
+		mm._more = Gui(Prefab("More", typeof(MainMenuPopup)), 140, 100, 200, 120);
+		mm._more.GetComponent<MainMenuPopup>().closeButton = mm._more.guiTexture;
 		mm.aniObj = Decor("MainAni", "E0 T0 T2 T4 T5");
 		mm.newMark = Badge(main, "NewMark", 130);
 		GameObject race = ui[1] = Screen("RaceMenu", false, "singleRace tour main", typeof(RaceMenu));
@@ -284,11 +282,7 @@ public static class HopRaceScene
 		ui[5].GetComponent<OptionAniEffects>().obj = Decor("OptionAni", "E0 T6 T7");
 		Add(ui[5], typeof(AdControl));
 		ui[4] = Screen("RaceResult", false, "- - - - - - - - - tryAgain raceStartNextTrack main", typeof(RaceResult));
-		RaceResult rr = ui[4].GetComponent<RaceResult>();
-		rr.raceResult = new RaceResult.raceResult_data[4];
-		for (int i = 0; i < 4; i++)
-			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(ui[4], "Placing" + i, 40, 260 - i * 30), name = Text(ui[4], "Name" + i, 100, 260 - i * 30),
-				record = Text(ui[4], "Record" + i, 260, 260 - i * 30), point = Text(ui[4], "Point" + i, 380, 260 - i * 30) };
+		ResultRows(ui[4]);
 		GameObject frog = ui[6] = Screen("MyFrog", false, "nextFrog saveFrog option - selectFrog prevFrog", typeof(MyFrog));
 		MyFrog mf = frog.GetComponent<MyFrog>();
 		mf.frogs = new[] { Child(frog, "Frog0", typeof(MeshRenderer)), Child(frog, "Frog1", typeof(MeshRenderer)), Child(frog, "Frog2", typeof(MeshRenderer)) };
@@ -338,7 +332,7 @@ public static class HopRaceScene
 		rw.MainMenu2 = Sub(wifi, 2);
 		ui[23] = Gui(Prefab("UnlockTrack"), 140, 100, 200, 120);
 		ui[24] = Gui(Prefab("NoUnlock"), 140, 100, 200, 120);
-		string[] back = { null, "main", "race", "race", null, "main", "option", null, "option", "option", "option", "option", null, null, null, null, "main", "help", "help", "help" };
+		string[] back = { null, "main", "race", "race", null, "main", "option", null, "option", "option", "option", "option", null, null, null, "main", "main", "help", "help", "help" };
 		for (int i = 0; i < back.Length; i++) if (back[i] != null) ((BackControl)Add(ui[i], typeof(BackControl))).act = back[i];
 		return ui;
 	}
@@ -407,12 +401,21 @@ public static class HopRaceScene
 	static GameObject TourResult()
 	{
 		GameObject s = Screen("ResultMenu", false, "- - - - - - - - - - tour main", typeof(RaceResult));
+		ResultRows(s);
+		return s;
+	}
+
+	// RaceResult's four rows: the place (its fixed text), name, time and online points.
+	static void ResultRows(GameObject s)
+	{
 		RaceResult rr = s.GetComponent<RaceResult>();
 		rr.raceResult = new RaceResult.raceResult_data[4];
 		for (int i = 0; i < 4; i++)
+		{
 			rr.raceResult[i] = new RaceResult.raceResult_data { placing = Text(s, "Placing" + i, 40, 260 - i * 30), name = Text(s, "Name" + i, 100, 260 - i * 30),
 				record = Text(s, "Record" + i, 260, 260 - i * 30), point = Text(s, "Point" + i, 380, 260 - i * 30) };
-		return s;
+			rr.raceResult[i].placing.text = new[] { "1st", "2nd", "3rd", "4th" }[i];
+		}
 	}
 
 	static GameObject Pages(string name, string act)

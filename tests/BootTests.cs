@@ -1,12 +1,13 @@
-// The HopRace boot through the player's own scene and commands: the intro, then the main menu.
+// The HopRace boot through the player's own scene and commands: the intro, then the main menu and its exit popup.
 using UnityEngine;
 using Xunit;
 
 public class BootTests
 {
 	[Fact]
-	public void IntroThenTapReachesTheMainMenuAndEscapeOpensTheExitPopup()
+	public void IntroThenTapReachesTheMainMenuAndEscapeOpensTheExitPopupThatHoldsTheMenuClosesAndQuits()
 	{
+		GameInfo.showPopup = false;
 		Game g = new Game();
 		Assert.Contains("texture Intro", g.Screen());
 		g.Wait(3.2f);
@@ -20,5 +21,14 @@ public class BootTests
 		g.Do("key Escape");
 		g.Wait(0.5f);
 		Assert.Contains("texture Exit(Clone)", g.Screen());
+		g.Do("key Escape", "wait 0.5", "tap race", "wait 2");
+		string popup = g.Screen();
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(popup, "Exit\\(Clone\\)"));
+		Assert.DoesNotContain("singleRace", popup);
+		g.Do("tap close", "wait 0.5", "tap race", "wait 2");
+		Assert.DoesNotContain("Exit(Clone)", g.Screen());
+		Assert.Contains("texture singleRace", g.Screen());
+		g.Do("tap main", "wait 2", "key Escape", "wait 0.5", "tap quit");
+		Assert.True(EngineLoop.QuitRequested);
 	}
 }

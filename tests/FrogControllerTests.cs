@@ -1,4 +1,5 @@
-// FrogController on a frog as the race scene holds it: each power code's hop, and the distance along the waypoints.
+// FrogController on a frog as the race scene holds it: each power code's hop, and the distance along the waypoints;
+// then in a race, a Hop held down while the frog is in the air.
 using UnityEngine;
 using Xunit;
 
@@ -125,5 +126,19 @@ public class FrogControllerTests
 		Assert.False(fc.InTrouble("outoftrack"));
 		Assert.Equal(new Vector3(0f, 0f, 10f), fc.transform.position);
 		Assert.Equal(1f, fc.transform.forward.z, 3);
+	}
+
+	[Fact]
+	public void A_Hop_held_down_while_the_frog_is_in_the_air_engages_once_it_lands()
+	{
+		Game g = ItemTests.Race();
+		FrogPlayer fp = GameInfo.gamePlayers[0].frog.GetComponent<FrogPlayer>();
+		g.Do("tap Hop", "wait 0.1");
+		Assert.False(fp.canPress);
+		g.Do("hold Hop", "wait 3");
+		Vector3 at = fp.transform.position;
+		g.Wait(2f);
+		Assert.True(Vector3.Distance(at, fp.transform.position) > 3f);
+		g.Do("release");
 	}
 }

@@ -1,4 +1,4 @@
-// Items in a single race: a box picked up, its icon, an attack aimed at a frog and its effect's end;
+// Items in a single race: a box picked up (once, by one frog), its icon, an attack aimed at a frog and its effect's end;
 // then ItemController's rules: the touched frog an attack hits, and an immune frog.
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -6,7 +6,7 @@ using Xunit;
 
 public class ItemTests
 {
-	static Game Race()
+	internal static Game Race()
 	{
 		Game g = RaceTests.Menu();
 		g.Do("tap race", "wait 2", "tap singleRace", "wait 3", "tap selectTrack", "wait 3", "tap raceStart");
@@ -41,6 +41,17 @@ public class ItemTests
 		Assert.Equal(at.z, netted.transform.position.z, 1);
 		g.Wait(2f);
 		Assert.False(netted.netStatus);
+	}
+
+	[Fact]
+	public void A_box_two_frogs_enter_in_the_same_frame_gives_its_item_once()
+	{
+		Game g = Race();
+		Vector3 at = new Vector3(30f, 0f, 30f);
+		Fc(1).transform.position = Fc(2).transform.position = at;
+		Object.Instantiate(GameObject.Find("_GameEngine").GetComponent<ItemCreateControl>().items[2], at, Quaternion.identity);
+		g.Wait(0.1f);
+		Assert.Equal(1, GameInfo.gamePlayers[1].items.Count + GameInfo.gamePlayers[2].items.Count);
 	}
 
 	[Fact]

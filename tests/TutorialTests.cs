@@ -1,6 +1,6 @@
 // The tutorial race from the help menu to its end: each step page stops time until its button
 // (shown after 150 frames) is tapped, a missed Net box brings the GetItem page back, the net lands
-// on the AI frog, and the finish returns to the help menu.
+// on the AI frog, and the finish returns to the help menu, from where the Option menu opens.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -15,7 +15,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void The_tutorial_runs_its_steps_retries_a_missed_item_and_returns_to_help()
+	public void The_tutorial_runs_its_steps_retries_a_missed_item_and_returns_to_the_menus()
 	{
 		Game g = RaceTests.Menu();
 		g.Do("tap help", "wait 1", "tap tutorial");
@@ -46,5 +46,8 @@ public class TutorialTests
 		g.WaitFor("texture rules at", 90f);
 		g.Do("release");
 		Assert.Equal(1f, Time.timeScale);
+		g.Do("tap main", "wait 2", "tap option", "wait 2");
+		Assert.Contains("texture myFrog", g.Screen());
+		Assert.DoesNotContain("pauseOff", g.Screen());
 	}
 }

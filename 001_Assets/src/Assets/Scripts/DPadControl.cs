@@ -34,8 +34,8 @@ public class DPadControl : MonoBehaviour {
 			fp.SetCanApplyTilt(false);
 
 		foreach (Touch t in Input.touches) {
-			if (t.phase == TouchPhase.Began) {
-				if (pressed != null || !fp.canPress)
+			if (pressed == null && t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled) {
+				if (!fp.canPress)
 					continue;
 				if (hop.HitTest(t.position)) {
 					pressed = hop;

@@ -95,7 +95,7 @@ public class FrogController : MonoBehaviour {
 		hopping = true;
 		groundY = transform.position.y;
 		int steps = Mathf.RoundToInt(hopTime / Time.fixedDeltaTime);
-		for(int i = 0; i < steps; i++) {
+		for(int i = 0; i < steps && !netStatus; i++) {
 			float t = i * Time.fixedDeltaTime;
 			Vector3 f = transform.forward;
 			f.y = 0f;
@@ -292,7 +292,8 @@ public class FrogController : MonoBehaviour {
 	// An item box: the frog holds up to three items; a remote player's frog is left to its owner.
 	void OnTriggerEnter(Collider other) {
 		if(other.gameObject.tag == "Item" && GameInfo.CheckGameStatus(0) && GameInfo.gamePlayers[frogId].items.Count < 3
-			&& GameInfo.gamePlayers[frogId].rule != "multiplayer") {
+			&& GameInfo.gamePlayers[frogId].rule != "multiplayer" && other.enabled) {
+			other.enabled = false;
 			ic.EatItem(GameInfo.CheckGamePlayer(frogId) ? 0 : 1, other.gameObject, frogId, other.transform.position);
 			Destroy(other.gameObject);
 		}

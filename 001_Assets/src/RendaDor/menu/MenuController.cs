@@ -656,10 +656,15 @@ public class MenuController : MonoBehaviour {
 			case "nextFrog":
 				_frogModel++;
 				break;
+			case "prevFrog":
+				_frogModel--;
+				break;
 		}
 		
 		if(_frogModel > 2){
 			_frogModel = 0;
+		}else if(_frogModel < 0){
+			_frogModel = 2;
 		}
 		
 		if(flag != "saveFrog"){

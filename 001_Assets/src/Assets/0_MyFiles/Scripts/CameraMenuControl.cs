@@ -45,6 +45,11 @@ public class CameraMenuControl : MonoBehaviour {
 	}
 
 	private void OpenMenu() {
+		if (_menu == "main" || _menu == "help") {
+			// the tutorial's ways out land here still in play
+			GameInfo.gameState = GameInfo.GameStates.menu;
+			Time.timeScale = 1f;
+		}
 		switch (_menu) {
 			case "main":
 				Instantiate(_menuController.MenuUI[0]);
@@ -57,6 +62,9 @@ public class CameraMenuControl : MonoBehaviour {
 				break;
 			case "raceResult":
 				if (GameInfo.RaceMode == GameInfo.RaceModes.multiPlayer) {
+					// the result table beside ResultMenu_Wifi's own buttons
+					GameObject table = Instantiate(_menuController.MenuUI[4]) as GameObject;
+					foreach (Component button in table.GetComponentsInChildren(typeof(TouchEvent))) button.gameObject.active = false;
 					Instantiate(_menuController.MenuUI[22]);
 				} else if (GameInfo.RaceMode == GameInfo.RaceModes.tour) {
 					Instantiate(_menuController.MenuUI[21]);
