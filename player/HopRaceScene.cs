@@ -222,8 +222,9 @@ public static class HopRaceScene
 	{
 		GameObject pad = Gui(Prefab(name, control, typeof(DPadInitialControl)), x, 0, 121, 176);
 		pad.GetComponent<DPadInitialControl>().raceStart = raceStart;
-		Gui(Child(pad, "Hop"), 0, 0, 72.6f, 176);
-		Gui(Child(pad, "Leap"), 72.6f, 0, 48.4f, 176);
+		bool right = control == typeof(DPadControlRight);
+		Gui(Child(pad, "Hop"), right ? x + 48.4f : x, 0, 72.6f, 176);
+		Gui(Child(pad, "Leap"), right ? x : x + 72.6f, 0, 48.4f, 176);
 		return pad;
 	}
 
@@ -273,7 +274,7 @@ public static class HopRaceScene
 		Add(race, typeof(AdControl));
 		GameObject select = ui[2] = Screen("SelectTrack", false, "selectTrack race nextTrack prevTrack", typeof(SelectTrack));
 		SelectTrack st = select.GetComponent<SelectTrack>();
-		st.subs = new[] { Gui(Child(select, "TrackName", typeof(GUIText)), 20, 140, 0, 0), Sub(select, 0), Sub(select, 1), Sub(select, 2), Sub(select, 3),
+		st.subs = new[] { Text(select, "TrackName", 20, 140).gameObject, Sub(select, 0), Sub(select, 1), Sub(select, 2), Sub(select, 3),
 			Gui(Child(select, "TrackMap"), 180, 76, 100, 94), Gui(Child(select, "TrackStars"), 340, 76, 100, 30) };
 		st.mapImg = Textures("map", 12);
 		st.starImg = Textures("star", 4);
@@ -584,7 +585,7 @@ public static class HopRaceScene
 		return last;
 	}
 
-	// A GUITexture (or the GUIText already there) placed by its pixel inset alone, at its name's texture.
+	// A GUITexture placed by its pixel inset alone, at its name's texture.
 	static GameObject Gui(GameObject go, float x, float y, float w, float h)
 	{
 		GUITexture g = go.GetComponent<GUITexture>() ?? (GUITexture)go.AddComponent(typeof(GUITexture));

@@ -22,6 +22,7 @@ public class Player
 		Player player;
 		try { player = new Player(args); }
 		catch (ArgumentException e) { Console.Error.WriteLine(e.Message); return 2; }
+		catch (FormatException e) { Console.Error.WriteLine(e.Message); return 2; }
 		player.Run(Console.In);
 		return 0;
 	}
@@ -146,7 +147,8 @@ public class Player
 				break;
 			case "tilt":
 				if (w.Length < 4) { Out.WriteLine("tilt X Y Z"); break; }
-				Input.acceleration = new Vector3(Num(w[1]), Num(w[2]), Num(w[3]));
+				try { Input.acceleration = new Vector3(Num(w[1]), Num(w[2]), Num(w[3])); }
+				catch (FormatException) { Out.WriteLine("tilt X Y Z"); break; }
 				Frame();
 				break;
 			case "wait":

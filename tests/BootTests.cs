@@ -18,6 +18,8 @@ public class BootTests
 		foreach (string button in new[] { "race", "multiPlayer", "option", "help" }) Assert.Contains("texture " + button + " ", menu);
 		Assert.Equal(GameInfo.GameStates.menu, GameInfo.gameState);
 		Assert.Equal("menuBG", GameObject.Find("MenuBgAudioSource").audio.clip.name);
+		g.Do("tilt a 0 0");
+		Assert.Contains("tilt X Y Z", g.Output.ToString());
 		g.Do("key Escape");
 		g.Wait(0.5f);
 		Assert.Contains("texture Exit(Clone)", g.Screen());

@@ -23,7 +23,9 @@ public class RaceTests
 	public void A_single_race_runs_from_the_menu_to_the_result_and_saves_it()
 	{
 		Game g = Menu();
-		g.Do("tap race", "wait 2", "tap singleRace", "wait 3", "tap selectTrack", "wait 3", "tap raceStart");
+		g.Do("tap race", "wait 2", "tap singleRace", "wait 3");
+		Assert.Contains("text    TrackName \"1. Track1\" at (20, 124)", g.Screen());
+		g.Do("tap selectTrack", "wait 3", "tap raceStart");
 		g.WaitFor("RaceStart(Clone)", 10f);
 		for (int i = 0; i < 200 && GameInfo.gameState != GameInfo.GameStates.play; i++) g.Wait(0.1f);
 		string race = g.Screen();
@@ -47,8 +49,11 @@ public class RaceTests
 		Assert.Equal(string.Join("|", places), PlayerPrefs.GetString("raceRecord"));
 		Assert.Equal(place == 0 ? 2 : 1, GameInfo.myGameData.unLockTrack);
 		if (place == 0) g.Do("tap invitationDecline", "wait 1");
+		GameInfo.dPad = 1; // the right-handed pad, its areas on it from the countdown
 		g.Do("tap tryAgain");
 		g.WaitFor("RaceStart(Clone)", 10f);
+		Assert.Contains("texture Hop at (406.4, 0)", g.Screen());
+		GameInfo.dPad = 0;
 	}
 
 	[Fact]

@@ -5,6 +5,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -74,6 +75,37 @@ public class WifiTests
 			}
 			finally { GameInfo.gameVersion = version; host.Player.Quit(); }
 		}
+	}
+
+	[Fact]
+	public void A_full_room_in_the_lobby_leaves_the_ticked_room_ticked()
+	{
+		Game g = new Game();
+		g.Do(Boot);
+		try
+		{
+			using (UdpClient hosts = new UdpClient())
+			{
+				// two hosts' broadcasts as the lobby hears them: room 101 full, room 102 waiting
+				Action<float> rooms = seconds =>
+				{
+					for (float t = 0; t < seconds; t += 0.2f)
+						foreach (string room in new[] { "10.0.0.5|Ann|101|4|1|0", "10.0.0.6|Bob|102|1|2|0" })
+						{
+							byte[] b = System.Text.Encoding.ASCII.GetBytes(room);
+							hosts.Send(b, b.Length, "127.0.0.1", 6767);
+							Thread.Sleep(20);
+							g.Wait(0.1f);
+						}
+				};
+				rooms(3f);
+				Assert.Contains("gui button \"Full\"", g.Screen());
+				g.Do("tap 429 152");
+				rooms(1f);
+				Assert.Contains("gui button \"\" [lobbySkin1]", g.Screen());
+			}
+		}
+		finally { g.Player.Quit(); }
 	}
 
 	[Fact]

@@ -87,7 +87,7 @@ public class StatsLocal : MonoBehaviour {
 				_getTxt = imgs[int.Parse(_tourRecord[i])];
 				GUI.Label(new Rect(350*_rateX,(curY+2)*_rateY,(64*_rateX),(20*_rateY)), _getTxt);
 				
-				curY+=(25 * (int)_rateY);
+				curY+=25;
 			}
 			
 			GUI.EndScrollView();

@@ -46,6 +46,7 @@ public class StatsWorld : MonoBehaviour {
 	
 		if(w.error != null) {
 			print(w.error);
+			w.Dispose();
 		} else {
 			_list=w.data.Split('\n');
 			_listCnt = _list.Length-2;
@@ -66,6 +67,7 @@ public class StatsWorld : MonoBehaviour {
 	
 		if(w.error != null) {
 			print(w.error);
+			w.Dispose();
 		} else {
 			_myData=w.data.Split('\t');
 			if (_myData.Length > 1)

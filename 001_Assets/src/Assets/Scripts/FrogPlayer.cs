@@ -319,6 +319,7 @@ public class FrogPlayer : MonoBehaviour
 		while(true)
 		{
 			if(GameInfo.gamePlayers[fc.frogId].finished) {
+				Destroy(_wrongWayObj);
 				break;
 			}
 			if(_wrongChkPoint > fc.dropWaypoint) {
@@ -658,8 +659,7 @@ public class FrogPlayer : MonoBehaviour
 					fc.FrogMoving(3f,0f);
 					networkFrogMoving(3f, 0f);
 				}
-				
-				if(ic.ItemStatus("SpeedUp"))
+				else if(ic.ItemStatus("SpeedUp"))
 				{
 					fc.FrogMoving(10f,0f);
 					networkFrogMoving(10f, 0f);

@@ -70,13 +70,13 @@ public class UDPConnectionGUI : MonoBehaviour {
         
 			if(connected) {
 				server_name = "";
-				if(threadStartClient != null) {
-					threadStartClient.Abort();
-					threadStartClient = null;
-				}
 				if(UdpClientId != null) {
 					UdpClientId.Close();
 					UdpClientId = null;
+				}
+				if(threadStartClient != null) {
+					threadStartClient.Abort();
+					threadStartClient = null;
 				}
 				break;
 			}

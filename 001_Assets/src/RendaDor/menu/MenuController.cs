@@ -625,7 +625,7 @@ public class MenuController : MonoBehaviour {
 		if(GameInfo.osVersion == 1){ //force 3GS version
 			_gameEngine.tempTrack = Instantiate(_gameEngine.Tracks[_currentTrack-1].track) as GameObject;
 			if(_gameEngine.Floor){
-					_gameEngine.Floor.renderer.material.SetTexture("_LightMap", _gameEngine.Tracks[GameInfo.trackId-1].lightmap);
+					_gameEngine.Floor.renderer.material.SetTexture("_LightMap", _gameEngine.Tracks[_currentTrack-1].lightmap);
 			}
 		}else{
 			_gameEngine.tempTrack = Instantiate(_gameEngine.Tracks[_currentTrack-1].track2) as GameObject;
@@ -711,7 +711,7 @@ public class MenuController : MonoBehaviour {
 		if(GameInfo.osVersion == 1){ // for iOS force 3GS version
 			_gameEngine.tempTrack = Instantiate(_gameEngine.Tracks[_currentTrack-1].track) as GameObject;
 			if(_gameEngine.Floor){
-				_gameEngine.Floor.renderer.material.SetTexture("_LightMap", _gameEngine.Tracks[GameInfo.trackId-1].lightmap);
+				_gameEngine.Floor.renderer.material.SetTexture("_LightMap", _gameEngine.Tracks[_currentTrack-1].lightmap);
 				
 			}
 		}else{

@@ -43,7 +43,7 @@ public class BlueToothTest : MonoBehaviour
             }                        
         
             remoteIP = GUI.TextField (new Rect(120,10,100,20), remoteIP); 
-            remotePort = Convert.ToInt32(GUI.TextField (new Rect(230,10,40,20), remotePort.ToString())); 
+            int.TryParse(GUI.TextField (new Rect(230,10,40,20), remotePort.ToString()), out remotePort); 
         } else { 
             string ipAddress = Network.player.ipAddress;
             string port = Network.player.port.ToString();

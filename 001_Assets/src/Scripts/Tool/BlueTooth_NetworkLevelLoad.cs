@@ -357,7 +357,7 @@ public class BlueTooth_NetworkLevelLoad : MonoBehaviour
                     joinedGame++;
             }
 
-            if (joinedGame == 2)
+            if (joinedGame >= 2)
             { 
                 string rsPass = id.ToString() + "=" + GameInfo.gamePlayers[id].record + "=" + rs ;
                 _BlueToothEntry.BTsendDataManager( this.gameObject.name, "RPC_SyncRaceResult", rsPass, true);

@@ -298,7 +298,7 @@ public class GameInfo : MonoBehaviour {
 		//delay timer
 		while (_timer <= _maxTime) {
 			_timer += Time.deltaTime;
-			_alpha = (_timer / _maxTime) * _end;
+			_alpha = _start + (_timer / _maxTime) * (_end - _start);
 			//check if object is gui texture
 			if (!go.guiTexture) {
 				go.guiText.material.color = new Color(_color.r, _color.g, _color.b, _alpha);

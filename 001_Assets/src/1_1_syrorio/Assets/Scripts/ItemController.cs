@@ -2136,7 +2136,7 @@ public class ItemController : MonoBehaviour
 		
 		icContol.instantiatedNet = Instantiate(frogNet) as GameObject;
 		icContol.instantiatedNet.transform.position = GameInfo.gamePlayers[idx].frog.transform.position;
-		icContol.instantiatedNet.transform.localEulerAngles = new Vector3(GameInfo.gamePlayers[idx].frog.transform.rotation.x, GameInfo.gamePlayers[idx].frog.transform.localEulerAngles.y, 0.0f);
+		icContol.instantiatedNet.transform.localEulerAngles = new Vector3(GameInfo.gamePlayers[idx].frog.transform.localEulerAngles.x, GameInfo.gamePlayers[idx].frog.transform.localEulerAngles.y, 0.0f);
 		Destroy(icContol.instantiatedNet, 7.0f);
 
 		fcControl.checkTrack = false;
@@ -2654,11 +2654,11 @@ public class ItemController : MonoBehaviour
 		switch(str) {
 
 			case "Super" : 
-				result = superStatus;
+				result = fc.superStatus;
 				break;
 
 			case "SpeedUp" :
-				result = speedUp;
+				result = fc.speedUpStatus;
 				break;
 
 			case "SpeedDown" :
@@ -2951,7 +2951,6 @@ public class ItemController : MonoBehaviour
 				fcControl.cureAllStatus = true;
 
 				GameInfo.gamePlayers[fc.frogId].items.Remove("0");
-				NetworkProcessRemoveItems(fc.frogId,"0");
 
 				if(GameInfo.RaceMode == GameInfo.RaceModes.multiPlayer)
 				{

@@ -126,6 +126,7 @@ public class OnLine_MasterServer : MonoBehaviour
 			{
 				for(i = 0; i < MaxGlobalServer; i++)
 					OLGlobalServerList[i] = null;
+				OLGlobalNumServer = 0;
 				return ;
 			}
 		}
@@ -140,7 +141,6 @@ public class OnLine_MasterServer : MonoBehaviour
 			OLRunningOrNot[i] = false;
 		}
 			
-		OLGlobalNumServer = data.Length;
 		i = 0;
 		
 		foreach (HostData element in data)
@@ -181,6 +181,7 @@ public class OnLine_MasterServer : MonoBehaviour
 				}
 			}
 		}
+		OLGlobalNumServer = i;
 		
 		for(j = 0; j < i; j++)
 		{
@@ -575,7 +576,7 @@ public class OnLine_MasterServer : MonoBehaviour
 		{
 			for(j = 0; j < 1000; j++)
 			{
-				if(getNewNumber[j] == -1)
+				if(System.Array.IndexOf(getNewNumber, 100 + j) < 0)
 				{
 					newRoomNo = 100 + j;
 					break;

@@ -280,6 +280,12 @@ public class NetworkLevelLoad : MonoBehaviour
 			}
 		}
 
+		for (; nIndx < 4; nIndx++)
+		{
+			GameInfo.strNewUserName[nIndx] = string.Empty;
+			GameInfo.strNewIPAddress[nIndx] = string.Empty;
+		}
+
 		nIndxOther = 12;
 
 		for (int i = 0; i < 4 && nIndxOther < strTmp.Length - 1; i++, nIndxOther++)

@@ -580,6 +580,11 @@ public class ItemCreateControl : MonoBehaviour
 					}
 				}
 			}
+			else
+			{
+				objItem = Instantiate (itemsMulti [newOneNum]) as GameObject;
+				objItem.transform.position = itemPoints [newOneIndex].position;
+			}
 		}
 	}
 	

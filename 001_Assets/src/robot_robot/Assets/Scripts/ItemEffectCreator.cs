@@ -14,6 +14,7 @@ public class ItemEffectCreator : MonoBehaviour
 	public GameObject[] magicEffects;
 	
 	bool showEffects = false;
+	int timingCount = 0;
 	
 	public GameObject blockPos;
 	
@@ -153,9 +154,9 @@ public class ItemEffectCreator : MonoBehaviour
 				
 				effectsTwo.transform.position = blockPos.transform.position;
 				
-				float xa = effectsTwo.transform.localEulerAngles.x * 90 * rndNum;
-				float ya = effectsTwo.transform.localEulerAngles.y * 90 * rndNum;
-				float za = effectsTwo.transform.localEulerAngles.z * 90 * rndNum;
+				float xa = effectsTwo.transform.localEulerAngles.x + 90 * rndNum;
+				float ya = effectsTwo.transform.localEulerAngles.y + 90 * rndNum;
+				float za = effectsTwo.transform.localEulerAngles.z + 90 * rndNum;
 				
 				effectsTwo.transform.localEulerAngles = new Vector3 (xa, ya, za);
 				
@@ -199,8 +200,10 @@ public class ItemEffectCreator : MonoBehaviour
 
 	private IEnumerator TimingControl (float t)
 	{
+		int timing = ++timingCount;
 		yield return new WaitForSeconds(t - 0.1f);
-		showEffects = false;
+		if (timing == timingCount)
+			showEffects = false;
 	}
 	
 	private IEnumerator TimingControlInk (float t)

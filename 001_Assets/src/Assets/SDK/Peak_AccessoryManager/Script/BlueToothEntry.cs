@@ -252,10 +252,10 @@ public class BlueToothEntry : MonoBehaviour{
 				}
 				if(setupOneIP)
 		        GameInfo.strNewIPAddress[GameInfo.blueToothList.playerNo]   =  splitString[2];
+				GameInfo.blueToothList.playerNo++;
 		    }
          
         
-		    GameInfo.blueToothList.playerNo++;
         
         
 		    string sendStr = null;
@@ -364,6 +364,11 @@ public class BlueToothEntry : MonoBehaviour{
         
         for(;i<GameInfo.blueToothList.playerNo;i++){
             if(GameInfo.strNewIPAddress[i] == visitorIP){
+                for(; i<GameInfo.blueToothList.playerNo-1; i++){
+                    GameInfo.strNewUserName[i]  = GameInfo.strNewUserName[i+1];
+                    GameInfo.strNewIPAddress[i] = GameInfo.strNewIPAddress[i+1];
+                    GameInfo.iNewUserStatus[i]  = GameInfo.iNewUserStatus[i+1];
+                }
                 GameInfo.strNewUserName[i]         =  string.Empty;
 				GameInfo.strNewIPAddress[i] = "0.0.0.-1";
                 GameInfo.iNewUserStatus[i] = 0;

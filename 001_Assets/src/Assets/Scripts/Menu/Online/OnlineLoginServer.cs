@@ -47,6 +47,7 @@ public class OnlineLoginServer : MonoBehaviour
 
         if (w.error != null)
         {
+            w.Dispose();
             // Back to the title
             StartCoroutine(BackToMultiPlayerMain());
         }

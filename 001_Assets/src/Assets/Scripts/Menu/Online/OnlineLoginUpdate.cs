@@ -34,6 +34,8 @@ public class OnlineLoginUpdate : MonoBehaviour
             form.AddField("login_device", _deviceID);
 
             WWW w = new WWW(URL, form);
+            yield return w;
+            w.Dispose();
 
             // Update every 2 min
             yield return new WaitForSeconds(120);

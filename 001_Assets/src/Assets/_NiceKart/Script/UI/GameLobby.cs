@@ -151,8 +151,10 @@ public class GameLobby : MonoBehaviour {
 					if(split[3] == "4"){
 						roomStatus = "Full";
 						_listStyle = menuSkin.customStyles[0];
-						_selectId = "0";
-						_multiPlayerController.selectGame = _selectId;
+						if(_selectId == split[0]){
+							_selectId = "0";
+							_multiPlayerController.selectGame = _selectId;
+						}
 						full = true;
 					}
 				}else{
@@ -339,8 +341,10 @@ public class GameLobby : MonoBehaviour {
 						if(split[3] == "4"){
 							roomStatus = "Full";
 							_listStyle = menuSkin.customStyles[0];
-							_selectId = "0";
-							_multiPlayerController.selectGame = _selectId;
+							if(_selectId == split[0]){
+								_selectId = "0";
+								_multiPlayerController.selectGame = _selectId;
+							}
 							//add flag full
 							full = true;
 						}
@@ -484,8 +488,8 @@ public class GameLobby : MonoBehaviour {
 			_effectSounds.AudioPlayer("effect", 21);
 		}else{
 			_multiPlayerController.selectGame = "0";
-		}
 			_effectSounds.AudioPlayer("effect", 12);
+		}
 	}
 	
 	/*

@@ -424,6 +424,7 @@ public class GameRoom : MonoBehaviour {
 		yield return w; 
 		if (w.error != null) { 
 			print(w.error); 
+			w.Dispose(); 
 		}
 		else { 
 			Debug.Log("w.data " + w.data);

@@ -234,7 +234,7 @@ public class SliderControl : MonoBehaviour {
 			
 			if(touch.phase == TouchPhase.Ended) {
 				
-				if (sliderWidget.GetScreenRect().Contains(touch.position) ) {
+				if (connectedToMouse || sliderWidget.GetScreenRect().Contains(touch.position) ) {
 					OnTouchUp();
 				}
 			}
