@@ -1,4 +1,4 @@
-// The HUD item icons fill the free slots in order, and the D-pad's hold and release reach the player's frog.
+// The HUD item icons fill the free slots in order.
 using UnityEngine;
 using Xunit;
 

@@ -12,9 +12,8 @@ namespace UnityEngine
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] types) : this(name, true) { foreach (Type t in types) AddComponent(t); }
-		internal GameObject(string name, bool register)
+		public GameObject(string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
+		public GameObject(string name)
 		{
 			this.name = name;
 			Transform t = new Transform();

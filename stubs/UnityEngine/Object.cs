@@ -77,7 +77,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(source.name, false);
+			GameObject go = new GameObject(source.name);
 			go.tag = source.tag;
 			go.layer = source.layer;
 			go.activeSelfFlag = source.activeSelf;

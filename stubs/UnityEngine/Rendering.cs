@@ -1,5 +1,5 @@
 // Stand-ins for Unity's rendering, animation and particles: blank placeholders that keep their
-// names and state and draw nothing. With the player's --verbose, Animation.Play prints one line.
+// names and state and draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
