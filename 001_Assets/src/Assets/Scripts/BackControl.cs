@@ -6,8 +6,7 @@ public class BackControl : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		GameObject _g = GameObject.Find("_GameEngine");
-		_menuController = _g.GetComponent(typeof(MenuController)) as MenuController;
+		_menuController = GameObject.Find("_GameEngine").GetComponent(typeof(MenuController)) as MenuController;
 	}
 	
 	// Update is called once per frame

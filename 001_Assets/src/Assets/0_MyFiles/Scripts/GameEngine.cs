@@ -1122,7 +1122,7 @@ public class GameEngine : MonoBehaviour
                         
                         if (totalTime > 1000f)
                         {
-                            _seconds += (int)((float)totalTime / 1000f);
+                            _seconds += (int)(totalTime / 1000f);
                             totalTime %= 1000;
                         }
                         _miliseconds += (int)totalTime;
@@ -2048,7 +2048,7 @@ public class GameEngine : MonoBehaviour
     /// </summary>
     void GetCamerapoints()
     {
-        _camerapointContainer = GameObject.Find("CameraPoints") as GameObject;
+        _camerapointContainer = GameObject.Find("CameraPoints");
         Component[] camerapoints = _camerapointContainer.GetComponentsInChildren(typeof(Transform));
         this.camerapoints = new Transform[camerapoints.Length - 1];
 

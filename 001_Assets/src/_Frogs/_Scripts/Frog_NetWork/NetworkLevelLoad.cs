@@ -318,9 +318,7 @@ public class NetworkLevelLoad : MonoBehaviour
 				continue;
 			}
 
-			string[] strTmp = new string[4];
-
-			strTmp = username[i].Split("|"[0]);
+			string[] strTmp = username[i].Split("|"[0]);
 
 			if (strTmp.Length >= 2 && strTmp[1] == player.ipAddress)
 			{
@@ -566,7 +564,7 @@ public class NetworkLevelLoad : MonoBehaviour
 	[RPC]
 	void RPC_sendUserStatus(string userStatusInf)
 	{
-		UnityEngine.Debug.Log("userStatusInf === " + userStatusInf);
+		Debug.Log("userStatusInf === " + userStatusInf);
 		string[] strTmp = userStatusInf.ToString().Split("|"[0]);
 
 		if (strTmp.Length >= 3)
@@ -613,9 +611,7 @@ public class NetworkLevelLoad : MonoBehaviour
 				continue;
 			}
 
-			string[] strTmp2 = new string[4];
-
-			strTmp2 = username[i].Split("|"[0]);
+			string[] strTmp2 = username[i].Split("|"[0]);
 
 			if (strTmp2.Length >= 2 && strTmp2[1] == localIPAddress)
 			{

@@ -160,7 +160,7 @@ public class BlueToothEntry : MonoBehaviour{
             GameInfo.strNewUserName[0]   =  splitString[0];   
             GameInfo.iNewUserStatus[0]   =  (byte)System.Convert.ToInt32(splitString[6]);  
             
-			GameInfo.strNewIPAddress[0]  = (string)splitString[7];
+			GameInfo.strNewIPAddress[0]  = splitString[7];
             BTOwnerExit                  = (byte)System.Convert.ToInt32(splitString[8]); 
 
 			// Check Version between server and client

@@ -148,8 +148,7 @@ public class GameRoom : MonoBehaviour {
 		switch (GameInfo.MultiPlayerMode) {
 		case GameInfo.MultiPlayerModes.wifi:
 			
-			int rNo = _UDPConnectionGUI.getRoomNo();
-			roomId.guiText.text = rNo.ToString();
+			roomId.guiText.text = _UDPConnectionGUI.getRoomNo().ToString();
 
 			tId = _UDPConnectionGUI.getTrackId();
 			if (tId >= 1 && tId <= GameInfo.totalTracks) {
@@ -160,8 +159,7 @@ public class GameRoom : MonoBehaviour {
 		
 		case GameInfo.MultiPlayerModes.online:
 			
-			int rNo2 = _OnLine_MasterServer.OLgetRoomNo();
-			roomId.guiText.text = rNo2.ToString();
+			roomId.guiText.text = _OnLine_MasterServer.OLgetRoomNo().ToString();
 			
 			tId = _OnLine_MasterServer.OLgetTrackId();
 			if (tId >= 1 && tId <= GameInfo.totalTracks) {
@@ -172,8 +170,7 @@ public class GameRoom : MonoBehaviour {
 		
 		case GameInfo.MultiPlayerModes.blueTooth:
 			
-			int rNo3 = _BlueToothEntry.BTgetRoomNo();
-			roomId.guiText.text = rNo3.ToString();
+			roomId.guiText.text = _BlueToothEntry.BTgetRoomNo().ToString();
 			
 			tId = _BlueToothEntry.BTgetTrackId();
 			if (tId >= 1 && tId <= GameInfo.totalTracks) {
