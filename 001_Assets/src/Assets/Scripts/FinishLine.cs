@@ -15,16 +15,16 @@ public class FinishLine : MonoBehaviour {
 		if(obj.gameObject.tag == "Frog" || obj.gameObject.tag == "Player")
 		{
 			FrogController fc = obj.gameObject.GetComponent(typeof(FrogController)) as FrogController;
-			int focusin = fc.frogId;
-			if(GameInfo.gamePlayers[focusin].finished == false && fc.getAllwaypoint == true)
+			int frogid = fc.frogId;
+			if(GameInfo.gamePlayers[frogid].finished == false && fc.getAllwaypoint == true)
 			{
 				if(GameInfo.RaceMode == GameInfo.RaceModes.multiPlayer)
 				{
-					ClosingRaceMultiPlayer(focusin);
+					ClosingRaceMultiPlayer(frogid);
 				}
 				else
 				{
-					ClosingRace(focusin);
+					ClosingRace(frogid);
 				}
 				
 				
@@ -98,8 +98,8 @@ public class FinishLine : MonoBehaviour {
 			}
 			
 		} else if (GameInfo.RaceMode == GameInfo.RaceModes.multiPlayer) {
-			FrogAI ai3 = obj.gameObject.GetComponent(typeof(FrogAI)) as FrogAI;
-			ai3.enabled = true;
+			FrogAI ai = obj.gameObject.GetComponent(typeof(FrogAI)) as FrogAI;
+			ai.enabled = true;
 		}
 		return;
 	}

@@ -22,7 +22,7 @@ public class TutorialSub : MonoBehaviour
         {
             guiTexture.pixelInset = new Rect(16, -5, guiTexture.pixelInset.width, guiTexture.pixelInset.height);
             target = GameObject.FindWithTag("Frog");
-            Vector3 vector = Camera.main.WorldToViewportPoint(target.transform.position);
+            Vector3 viewportPos = Camera.main.WorldToViewportPoint(target.transform.position);
             GUITexture tex = btns[0].guiTexture;
             tex.pixelInset = new Rect(tex.pixelInset.x * pixelScaleX, tex.pixelInset.y * pixelScaleY, tex.pixelInset.width * pixelScaleX, tex.pixelInset.height * pixelScaleY);
         }

@@ -2548,50 +2548,50 @@ public class ItemController : MonoBehaviour
 	}
 
 	// 마우스로 아이템을 클릭했을 때 해당하는 함수
-	public void EatItem(int gubun, GameObject str, int idx, Vector3 pos) {
+	public void EatItem(int gubun, GameObject obj, int idx, Vector3 pos) {
 
-		string item = str.name;
+		string item = obj.name;
 
 		switch(item) {
 
 		case "Super(Clone)":
 
-			AddItemToArray("Super", str, pos, gubun, idx);
+			AddItemToArray("Super", obj, pos, gubun, idx);
 			break;
 			
 		case "Net(Clone)":
 
-			AddItemToArray("Net", str, pos, gubun, idx);
+			AddItemToArray("Net", obj, pos, gubun, idx);
 			break;
 			
 		case "SpeedUp(Clone)":
 
-			AddItemToArray("SpeedUp", str, pos, gubun, idx);
+			AddItemToArray("SpeedUp", obj, pos, gubun, idx);
 			break;
 			
 		case "SpeedDown(Clone)":
 
-			AddItemToArray("SpeedDown", str, pos, gubun, idx);
+			AddItemToArray("SpeedDown", obj, pos, gubun, idx);
 			break;
 			
 		case "CureAll(Clone)":
 
-			AddItemToArray("CureAll", str, pos, gubun, idx);
+			AddItemToArray("CureAll", obj, pos, gubun, idx);
 			break;
 			
 		case "Little(Clone)":
 
-			AddItemToArray("Little", str, pos, gubun, idx);
+			AddItemToArray("Little", obj, pos, gubun, idx);
 			break;
 			
 		case "Ink(Clone)":
 
-			AddItemToArray("Ink", str, pos, gubun, idx);
+			AddItemToArray("Ink", obj, pos, gubun, idx);
 			break;
 
 		case "Block(Clone)":
 
-			AddItemToArray("Block", str, pos, gubun, idx);
+			AddItemToArray("Block", obj, pos, gubun, idx);
 			break;
 
 		default :
@@ -3179,12 +3179,12 @@ public class ItemController : MonoBehaviour
 	}
 
 	// 키보드로 아이템을 사용할 때 origin 정보를 얻는 함수 입니다.
-	public void ExecuteItem(int str, int idx) {
+	public void ExecuteItem(int code, int idx) {
 
 		if(idx > 4) {
 			// 자기가 눌렀을 경우 idx=0
 			FrogController fcControl = GameInfo.gamePlayers[fc.frogId].frog.GetComponent(typeof(FrogController)) as FrogController;
-			switch (str) {
+			switch (code) {
 				
 				case 5 :						// 슈퍼 아이템 획득
 
@@ -3246,7 +3246,7 @@ public class ItemController : MonoBehaviour
 			FrogController fcControl = GameInfo.gamePlayers[idx].frog.GetComponent(typeof(FrogController)) as FrogController;
 
 
-			switch (str) {
+			switch (code) {
 				
 				case 3:
 					

@@ -452,17 +452,17 @@ public class NetworkLevelLoad : MonoBehaviour
 			_UDPConnectionGUI.setNoConnectedPlayer(connectedCnt);
 		}
 
-		string[] str2 = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
+		string[] playerInf = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
 
 		for (int i = 0; i < 4; i++)
 		{
 			if (username[i] != null && username[i] != string.Empty)
 			{
-				str2[i] = username[i] + "|" + GameInfo.iNewUserStatus[i].ToString();
+				playerInf[i] = username[i] + "|" + GameInfo.iNewUserStatus[i].ToString();
 			}
 		}
 
-		return str2;
+		return playerInf;
 	} // getPlayerInf
 
 	public int getPlayerNum()
@@ -680,11 +680,11 @@ public class NetworkLevelLoad : MonoBehaviour
 	{
 		GameInfo.MP_Sync[id] = 1;
 
-		int temp = 0;
+		int readyPlay = 0;
 
 		for (int i = 0; i < 4; i++)
 		{
-			temp += GameInfo.MP_Sync[i];
+			readyPlay += GameInfo.MP_Sync[i];
 		}
 
 		int nNoPlayers = 0;
@@ -697,7 +697,7 @@ public class NetworkLevelLoad : MonoBehaviour
 			}
 		}
 
-		if (temp == nNoPlayers)
+		if (readyPlay == nNoPlayers)
 		{
 			GameInfo.MP_SyncComplete = true;
 		}

@@ -189,9 +189,9 @@ public class OnLine_NetworkLevelLoad : MonoBehaviour {
 	[RPC]
 	void RPC_OLSyncTimeBeforeRace (int id) {
 		GameInfo.MP_Sync[id] = 1;
-		int temp = 0;
+		int readyPlay = 0;
 		for (int i = 0; i < 4; i++) {
-			temp += GameInfo.MP_Sync[i];
+			readyPlay += GameInfo.MP_Sync[i];
 		}
 		int nNoPlayers = 0;
 		for (int i = 0; i < GameInfo.gamePlayers.Length; i++) {
@@ -199,7 +199,7 @@ public class OnLine_NetworkLevelLoad : MonoBehaviour {
 				nNoPlayers++;
 			}
 		}
-		if (temp == nNoPlayers) {
+		if (readyPlay == nNoPlayers) {
 			GameInfo.MP_SyncComplete = true;
 		}
 	}
