@@ -545,11 +545,11 @@ public class OnLine_MasterServer : MonoBehaviour
 	
 	private int OLassignNewRoomNo()
 	{
-		int[] getNewNumber = new int[1000]; 
+		int[] getNewNumber = new int[MaxGlobalServer]; 
 		int newRoomNo = 100;
 		int i = 0, j = 0;
 		
-		for(i = 0; i < 1000; i++)
+		for(i = 0; i < MaxGlobalServer; i++)
 		{
 			if(OLGlobalServerList[i] == null || OLGlobalServerList[i] == string.Empty)
 			{
@@ -565,7 +565,7 @@ public class OnLine_MasterServer : MonoBehaviour
 			}
 		}
 		
-		for(i = 0; i < 1000; i++)
+		for(i = 0; i < MaxGlobalServer; i++)
 		{
 			if(getNewNumber[i] >= newRoomNo)
 			{
