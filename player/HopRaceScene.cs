@@ -6,8 +6,8 @@ using UnityEngine;
 
 public static class HopRaceScene
 {
-	public static string Broadcast;
-	public static string MasterServer = "127.0.0.1";
+	public static string BroadcastAddress;
+	public static string MasterServerAddress = "127.0.0.1";
 	static Transform holder;
 
 	public static void Build()
@@ -433,7 +433,7 @@ public static class HopRaceScene
 	static GameObject[] Coms()
 	{
 		GameObject wifi = Prefab("WiFi_UDP", typeof(NetworkView), typeof(UDPConnectionGUI), typeof(NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet));
-		if (Broadcast != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = Broadcast;
+		if (BroadcastAddress != null) wifi.GetComponent<UDPConnectionGUI>().ip_broadcast = BroadcastAddress;
 		return new[] { wifi,
 			BlueTooth(),
 			Prefab("Online", typeof(NetworkView), typeof(OnLine_MasterServer), typeof(OnLine_NetworkLevelLoad), typeof(KnowFrogAnimation), typeof(SetupItemsNet), typeof(SetupItemEffectNet)) };
@@ -483,7 +483,7 @@ public static class HopRaceScene
 		GameObject servers = MP("OnlineServerList", "onlineServer main", typeof(OnlineServerList));
 		OnlineServerList osl = servers.GetComponent<OnlineServerList>();
 		osl.menuSkin = skin;
-		osl.server = MasterServer;
+		osl.server = MasterServerAddress;
 		return new[] { MP("MultiPlayer", "wifi bluetooth online backToRace"), lobby, create, room,
 			MP("OnlineLobby", "onlineGameLobby backToMultiplayerMain"), server, login, register, servers, MP("OnlineInfo", "onlineInfoPage"),
 			MP("OnlineInfoIcon", "- - - - - - - - - - - - - - onlineInfoIcon", typeof(OnlineLoginUpdate)) };

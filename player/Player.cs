@@ -49,8 +49,8 @@ public class Player
 		BluetoothManager.Reset();
 		string url = Option("login-server", null);
 		if (url != null) GameInfo.urlHeader = url.EndsWith("/") ? url : url + "/";
-		HopRaceScene.Broadcast = Option("broadcast", null);
-		HopRaceScene.MasterServer = Option("master-server", "127.0.0.1");
+		HopRaceScene.BroadcastAddress = Option("broadcast", null);
+		HopRaceScene.MasterServerAddress = Option("master-server", "127.0.0.1");
 		Scenes.Build(Scene);
 	}
 
