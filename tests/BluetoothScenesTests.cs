@@ -1,4 +1,4 @@
-// The three 002_part scenes, through their scripts as the player joins them.
+// The three Bluetooth sample scenes, through their scripts as the player joins them.
 using System;
 using UnityEngine;
 using Xunit;

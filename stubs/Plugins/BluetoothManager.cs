@@ -1,4 +1,4 @@
-// Stand-in for the iOS Bluetooth (GameKit peer picker) plugin that 002_part and BlueToothEntry call.
+// Stand-in for the iOS Bluetooth (GameKit peer picker) plugin that the Bluetooth samples and BlueToothEntry call.
 // No device is rebuilt: two player processes on this machine pair over a loopback TCP port.
 // The one started with --bluetooth-listen PORT waits for its peer and is the leader; the one
 // started with --bluetooth-connect PORT dials it. A message runs the named method on the object
