@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 
 public class MultiPlayerController : MonoBehaviour
@@ -35,8 +34,6 @@ public class MultiPlayerController : MonoBehaviour
     public string TCPIPport;
     public string ServerIP;
     public string useNAT;
-
-    private static Dictionary<string, int> em;
 
     void Start () {
         _gameEngine = (GameEngine)GetComponent (typeof(GameEngine));
