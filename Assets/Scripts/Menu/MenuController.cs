@@ -647,8 +647,8 @@ public class MenuController : MonoBehaviour {
 	//-----------//
 	// My Frog //
 	//-----------//
-	private void MyFrog(string flag){
-		switch(flag){
+	private void MyFrog(string id){
+		switch(id){
 			case "myFrog":
 				_frogModel = GameInfo.myGameData.model;
 				_frogSkin = GameInfo.myGameData.skin;
@@ -667,7 +667,7 @@ public class MenuController : MonoBehaviour {
 			_frogModel = 2;
 		}
 		
-		if(flag != "saveFrog"){
+		if(id != "saveFrog"){
 			_myFrog.frogs[0].SetActiveRecursively(false);
 			_myFrog.frogs[1].SetActiveRecursively(false);
 			_myFrog.frogs[2].SetActiveRecursively(false);
@@ -1208,7 +1208,7 @@ public class MenuController : MonoBehaviour {
 			(GameObject.Find("BG_slider").GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(8f);
 		}else if(GameInfo.myGameData.bgmVolume == 0.9f){
 			(GameObject.Find("BG_slider").GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(9f);
-		}else if(GameInfo.myGameData.bgmVolume == 1d){
+		}else if(GameInfo.myGameData.bgmVolume == 1f){
 			(GameObject.Find("BG_slider").GetComponent(typeof(SliderControl)) as SliderControl).ResetSliderValue(10f);
 		}
 		
@@ -1332,9 +1332,9 @@ public class MenuController : MonoBehaviour {
 	// Clear Main effects //
 	//-----------------//
 	private void ClearMainAni(){
-		var obj = GameObject.FindGameObjectsWithTag("MainAniEffects");
-		foreach(var Object in obj){
-			Destroy(Object);
+		var effects = GameObject.FindGameObjectsWithTag("MainAniEffects");
+		foreach(var effect in effects){
+			Destroy(effect);
 		}
 	}
 	

@@ -6,19 +6,19 @@ public class TourRound : MonoBehaviour {
 	public GUIText tourRound;
 	
 	void Start () {
-		string num = string.Empty;
+		string roundText = string.Empty;
 		switch (GameInfo.myGameData.tourRound) {
 		case 0:
-			num = "FIRST ROUND!!";
+			roundText = "FIRST ROUND!!";
 			break;
 		case 1:
-			num = "SECOND ROUND!!";
+			roundText = "SECOND ROUND!!";
 			break;
 		case 2:
-			num = "FINAL ROUND!!";
+			roundText = "FINAL ROUND!!";
 			break;
 		}
-		tourRound.text = num;
+		tourRound.text = roundText;
 		StartCoroutine(CheckGameState());
 	}
 	

@@ -43,8 +43,7 @@ public class PlayerListSub : MonoBehaviour {
             if (GameInfo.gamePlayers[slotId].inGame == true) {
                 if (GameInfo.gamePlayers[slotId].ranking != _currentRank) {
                     _currentRank = GameInfo.gamePlayers[slotId].ranking;
-                	string txt = GetRanking() + GameInfo.gamePlayers[slotId].name;
-                	guiText.text = txt;
+                	guiText.text = GetRanking() + GameInfo.gamePlayers[slotId].name;
                     _targetY = slots_y[_currentRank - 1];
                     _movingRank = true;
                 }

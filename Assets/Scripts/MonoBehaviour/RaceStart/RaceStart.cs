@@ -130,19 +130,19 @@ public class RaceStart : MonoBehaviour {
 	void InitMultiPlayer() {
 		switch (GameInfo.MultiPlayerMode) {
 		case GameInfo.MultiPlayerModes.wifi:
-			GameObject ge = GameObject.Find("WiFi_UDP(Clone)");			
-			_NetworkLevelLoad = ge.GetComponent(typeof(NetworkLevelLoad)) as NetworkLevelLoad;
-			_UDPConnectionGUI = ge.GetComponent(typeof(UDPConnectionGUI)) as UDPConnectionGUI;
+			GameObject udpObj = GameObject.Find("WiFi_UDP(Clone)");			
+			_NetworkLevelLoad = udpObj.GetComponent(typeof(NetworkLevelLoad)) as NetworkLevelLoad;
+			_UDPConnectionGUI = udpObj.GetComponent(typeof(UDPConnectionGUI)) as UDPConnectionGUI;
 		break;
 		case GameInfo.MultiPlayerModes.online:
-			GameObject ge2 = GameObject.Find("Online(Clone)");	
-			_OnLine_MasterServer = ge2.GetComponent(typeof(OnLine_MasterServer)) as OnLine_MasterServer;
-			_OnLine_NetworkLevelLoad =  ge2.GetComponent(typeof(OnLine_NetworkLevelLoad)) as OnLine_NetworkLevelLoad;
+			GameObject olObj = GameObject.Find("Online(Clone)");	
+			_OnLine_MasterServer = olObj.GetComponent(typeof(OnLine_MasterServer)) as OnLine_MasterServer;
+			_OnLine_NetworkLevelLoad =  olObj.GetComponent(typeof(OnLine_NetworkLevelLoad)) as OnLine_NetworkLevelLoad;
 		break;
 		case GameInfo.MultiPlayerModes.blueTooth:
-			GameObject ge3 = GameObject.Find("BlueTooth(Clone)");	
-			_BlueToothEntry = ge3.GetComponent(typeof(BlueToothEntry)) as BlueToothEntry;
-			_BlueTooth_NetworkLevelLoad = ge3.GetComponent(typeof(BlueTooth_NetworkLevelLoad)) as BlueTooth_NetworkLevelLoad;
+			GameObject btObj = GameObject.Find("BlueTooth(Clone)");	
+			_BlueToothEntry = btObj.GetComponent(typeof(BlueToothEntry)) as BlueToothEntry;
+			_BlueTooth_NetworkLevelLoad = btObj.GetComponent(typeof(BlueTooth_NetworkLevelLoad)) as BlueTooth_NetworkLevelLoad;
 		break;
 		}
 	}
